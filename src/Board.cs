@@ -1053,12 +1053,11 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackKing) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedRegular) {
-					// i and j are advanced by the inner loop while landing squares are collected.
-					// The eaten square is therefore passed as the current (i, j) before each
-					// increment. For example, the second move above is built when i has moved to
-					// 3, and records (3,3) as eaten.
-					while( i + 1 < DefinedVars.BoardSize && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i+1,j+1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i + 1, j + 1, i, j, true, false));
+					// i and j are advanced by the inner loop while landing squares are collected,
+					// so the enemy's square is kept in eatenI/eatenJ and every landing square
+					// records it. For example, both moves above record (2,2) as eaten.
+					for (int eatenI = i, eatenJ = j; i + 1 < DefinedVars.BoardSize && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i+1,j+1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i + 1, j + 1, eatenI, eatenJ, true, false));
 						i ++;
 						j ++;
 						// Set only if at least one landing square was found. With none, the outer
@@ -1069,8 +1068,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackRegular ) {
-					while( i + 1 < DefinedVars.BoardSize && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i+1,j+1].spot == DefinedVars.SpotKind.Empty) {
-                        jumps.Add(new Move(_I, _J, i + 1, j + 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i + 1 < DefinedVars.BoardSize && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i+1,j+1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i + 1, j + 1, eatenI, eatenJ, true, false));
 						i ++;
 						j ++;
 						foundEnemy = true;
@@ -1092,8 +1091,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackKing) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedRegular) {
-					while( i + 1 < DefinedVars.BoardSize && j - 1 >= 0 && this.gameMatrix[i+1,j-1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i + 1, j - 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i + 1 < DefinedVars.BoardSize && j - 1 >= 0 && this.gameMatrix[i+1,j-1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i + 1, j - 1, eatenI, eatenJ, true, false));
 						i ++;
 						j --;
 						foundEnemy = true;
@@ -1102,8 +1101,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackRegular ) {
-					while( i + 1 < DefinedVars.BoardSize && j - 1 >= 0 && this.gameMatrix[i+1,j-1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i + 1, j - 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i + 1 < DefinedVars.BoardSize && j - 1 >= 0 && this.gameMatrix[i+1,j-1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i + 1, j - 1, eatenI, eatenJ, true, false));
 						i ++;
 						j --;
 						foundEnemy = true;
@@ -1126,8 +1125,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackKing) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedRegular) {
-					while( i - 1 >= 0 && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i-1,j+1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i - 1, j + 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i - 1 >= 0 && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i-1,j+1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i - 1, j + 1, eatenI, eatenJ, true, false));
 						i --;
 						j ++;
 						foundEnemy = true;
@@ -1136,8 +1135,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackRegular ) {
-					while( i - 1 >= 0 && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i-1,j+1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i - 1, j + 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i - 1 >= 0 && j + 1 < DefinedVars.BoardSize && this.gameMatrix[i-1,j+1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i - 1, j + 1, eatenI, eatenJ, true, false));
 						i --;
 						j ++;
 						foundEnemy = true;
@@ -1161,8 +1160,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackKing) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.RedRegular) {
-					while( i - 1 >= 0 && j - 1 >= 0 && this.gameMatrix[i-1,j-1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i - 1, j - 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i - 1 >= 0 && j - 1 >= 0 && this.gameMatrix[i-1,j-1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i - 1, j - 1, eatenI, eatenJ, true, false));
 						i --;
 						j --;
 						foundEnemy = true;
@@ -1171,8 +1170,8 @@ public class Board {
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
 				if (this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[i,j].spot == DefinedVars.SpotKind.BlackRegular ) {
-					while( i - 1 >= 0 && j - 1 >= 0 && this.gameMatrix[i-1,j-1].spot == DefinedVars.SpotKind.Empty ) {
-                        jumps.Add(new Move(_I, _J, i - 1, j - 1, i, j, true, false));
+					for (int eatenI = i, eatenJ = j; i - 1 >= 0 && j - 1 >= 0 && this.gameMatrix[i-1,j-1].spot == DefinedVars.SpotKind.Empty; ) {
+                        jumps.Add(new Move(_I, _J, i - 1, j - 1, eatenI, eatenJ, true, false));
 						i --;
 						j --;
 						foundEnemy = true;
