@@ -761,7 +761,6 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
-						continue;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -802,7 +801,6 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
-						continue;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -843,7 +841,6 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
-						continue;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -882,7 +879,6 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
-						continue;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -1816,9 +1812,7 @@ public class SC_GameLogic : MonoBehaviour {
 				bestMoves.Add(move);
 			}
 		}
-		if(bestMoves.Count > 0) {
-			result(bestMoves[UnityEngine.Random.Range(0, bestMoves.Count)]);			
-		}
+		result(bestMoves.Count > 0 ? bestMoves[UnityEngine.Random.Range(0, bestMoves.Count)] : null);
 	}
 	
 	//Switch sides: each denotes which side gets better were appropriate

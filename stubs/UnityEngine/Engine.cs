@@ -14,6 +14,7 @@ namespace UnityEngine {
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Action>> invokes = new List<KeyValuePair<float, Action>>();
+		static readonly List<Action> posted = new List<Action>();
 		internal static float time;
 		static int frameCount;
 
@@ -23,6 +24,13 @@ namespace UnityEngine {
 			behaviours.Clear();
 			coroutines.Clear();
 			invokes.Clear();
+			posted.Clear();
+		}
+
+		// Runs an answer of a service stand-in at the start of the next frame, as a reply that
+		// arrives over the network would.
+		public static void Post(Action answer) {
+			posted.Add(answer);
 		}
 
 		internal static IEnumerable<GameObject> AllObjects() {
@@ -171,6 +179,14 @@ namespace UnityEngine {
 			Time.delta = deltaTime;
 			time += deltaTime;
 			frameCount++;
+			foreach (Action answer in posted.ToList()) {
+				posted.Remove(answer);
+				try {
+					answer();
+				} catch (Exception e) {
+					Report("a service answer", e);
+				}
+			}
 			foreach (MonoBehaviour b in behaviours.ToList()) {
 				if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy || b.started) continue;
 				b.started = true;
