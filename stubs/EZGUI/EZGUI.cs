@@ -50,7 +50,8 @@ public abstract class AutoSpriteBase : SpriteBase {
 	}
 }
 
-public class PackedSprite : AutoSpriteBase {
+public class PackedSprite : AutoSpriteBase, IScreenPicture {
+	string IScreenPicture.Picture { get { return curAnim < animations.Length ? animations[curAnim] : curAnim.ToString(); } }
 }
 
 public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject, ITouchTarget {
@@ -81,9 +82,10 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject, ITouchT
 
 	// The drop target's handlers get CancelDone with the dragged object, then the dragged
 	// object's own handlers; a target without one (or none) only ends the drag.
-	public bool Drag(GameObject target) {
+	public bool Drag(string targetName) {
 		if (!IsDraggable) return false;
 		Send(POINTER_INFO.INPUT_EVENT.PRESS);
+		GameObject target = GameObject.Find(targetName);
 		dragging = true;
 		DragDrop(gameObject, EZDragDropEvent.Begin);
 		Send(POINTER_INFO.INPUT_EVENT.DRAG);

@@ -15,6 +15,7 @@ namespace UnityEngine {
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Action>> invokes = new List<KeyValuePair<float, Action>>();
 		static readonly List<Action> posted = new List<Action>();
+		static List<Component> loading;
 		internal static float time;
 		static int frameCount;
 
@@ -67,9 +68,29 @@ namespace UnityEngine {
 			Console.WriteLine("Exception in " + where + ": " + e);
 		}
 
+		// Builds a scene as Unity loads one: every object exists and is active before the first
+		// Awake, then each script gets Awake and OnEnable in the order it was added.
+		public static void LoadScene(Action build) {
+			loading = new List<Component>();
+			build();
+			List<Component> added = loading;
+			loading = null;
+			foreach (Component c in added)
+				if (!c.destroyed && c.gameObject.activeInHierarchy) Activate(c);
+		}
+
+		// The player quits: every script gets OnApplicationQuit.
+		public static void Quit() {
+			foreach (MonoBehaviour b in behaviours.ToList()) Call(b, "OnApplicationQuit");
+		}
+
 		internal static void Activate(Component c) {
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null) return;
+			if (loading != null) {
+				loading.Add(c);
+				return;
+			}
 			if (!behaviours.Contains(b)) behaviours.Add(b);
 			if (!b.awoken) {
 				b.awoken = true;

@@ -76,7 +76,7 @@ namespace UnityEngine {
 				if (text.Length == 0 || text.StartsWith("//")) continue;
 				int depth = line.Length - line.TrimStart().Length;
 				string[] words = Regex.Matches(text, "(?:\"[^\"]*\"|\\S)+").Cast<Match>().Select(m => m.Value).ToArray();
-				GameObject go = new GameObject(words[0], false);
+				GameObject go = new GameObject(words[0].Trim('"'), false);
 				open.RemoveAll(o => o.Key >= depth);
 				if (open.Count > 0) go.transform.parent = open[open.Count - 1].Value.transform;
 				else top = go;

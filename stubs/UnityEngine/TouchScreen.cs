@@ -1,5 +1,6 @@
 // Stand-in for the device's touch screen and display. Each typed line stands for a touch:
 //   tap NAME | drag FROM TO | slide NAME VALUE | type TEXT | wait SECONDS | show | quit
+// show prints every active text, named picture and control.
 // A NAME may be a path "parent/child". Texts that change are printed as they happen.
 using System;
 using System.Collections.Concurrent;
@@ -14,13 +15,18 @@ namespace UnityEngine {
 	// A control that takes touches (the GUI kit's controls).
 	public interface ITouchTarget {
 		bool Tap();
-		bool Drag(GameObject target);
+		bool Drag(string targetName);
 		bool Slide(float value);
 	}
 
 	// Anything that shows a text on the screen.
 	public interface IScreenText {
 		string Text { get; }
+	}
+
+	// A sprite showing one of its named pictures.
+	public interface IScreenPicture {
+		string Picture { get; }
 	}
 
 	public static class TouchScreen {
@@ -56,7 +62,7 @@ namespace UnityEngine {
 				break;
 			case "drag":
 				if (args.Length != 2) Console.WriteLine("drag FROM TO");
-				else if ((control = Control(args[0])) != null && !control.Drag(GameObject.Find(args[1]))) Console.WriteLine(args[0] + " can't be dragged");
+				else if ((control = Control(args[0])) != null && !control.Drag(args[1])) Console.WriteLine(args[0] + " can't be dragged");
 				break;
 			case "slide":
 				if (args.Length != 2 || !float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) Console.WriteLine("slide NAME VALUE");
@@ -77,8 +83,8 @@ namespace UnityEngine {
 				break;
 			case "show":
 				foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
-					foreach (IScreenText text in go.GetComponents<IScreenText>())
-						Console.WriteLine("  " + go.name + ": " + text.Text);
+					foreach (Component c in go.components.Where(c => c is IScreenText || c is ITouchTarget || (c is IScreenPicture && (go.renderer == null || go.renderer.enabled))))
+						Console.WriteLine("  " + go.name + (c is IScreenText ? ": " + ((IScreenText)c).Text : c is IScreenPicture ? " [" + ((IScreenPicture)c).Picture + "]" : " (" + c.GetType().Name + ")"));
 				break;
 			case "quit":
 				return -1;
@@ -108,13 +114,14 @@ namespace UnityEngine {
 				if (now >= resumeAt && lines.TryTake(out line)) {
 					Console.WriteLine("> " + line);
 					float wait = Command(line);
-					if (wait < 0) return;
+					if (wait < 0) break;
 					resumeAt = now + wait;
 				} else if (now >= resumeAt && lines.IsCompleted) {
-					return;
+					break;
 				}
 				Thread.Sleep(20);
 			}
+			Engine.Quit();
 		}
 	}
 }
