@@ -761,6 +761,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -801,6 +802,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -841,6 +843,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){
@@ -879,6 +882,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 				if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing){

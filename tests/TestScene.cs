@@ -1,19 +1,106 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Every test starts from an empty scene, fresh saved settings, and the game's managers not yet
-// made: their "first instance" flags are static and would outlive a scene in one process.
+// Builds Scene_Menu as example/ does and drives it with the typed commands of the touch screen.
+// Every test starts from an empty scene, fresh services and settings, and the game's static
+// "first instance" flags and shared state cleared, as a new start of the program would have them.
 static class TestScene {
+	const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
 	public static void Reset() {
-		Environment.SetEnvironmentVariable("CHECKERS_PREFS", Path.Combine(Path.GetTempPath(), "checkers-test-prefs-" + Guid.NewGuid() + ".txt"));
-		typeof(PlayerPrefs).GetField("keys", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		string folder = Path.Combine(Path.GetTempPath(), "checkers-test-" + Guid.NewGuid());
+		Environment.SetEnvironmentVariable("CHECKERS_PREFS", folder + "-prefs.txt");
+		Environment.SetEnvironmentVariable("CHECKERS_SERVICES", folder);
+		typeof(PlayerPrefs).GetField("keys", Static).SetValue(null, null);
 		Engine.Reset();
 		foreach (Type t in new[] { typeof(SC_GuiManager), typeof(SC_AudioManager) })
-			t.GetField("isInstantiate", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			t.GetField("isInstantiate", Static).SetValue(null, false);
+		((Dictionary<string, string>)typeof(SC_MenuLogic).GetField("realMoney_UserDetails", Static).GetValue(null)).Clear();
+		SC_CheckerLogic.i = SC_CheckerLogic.j = -1;
+		SC_CheckerLogic.isFocus = false;
+		typeof(FB).GetField("signedIn", Static).SetValue(null, null);
+	}
+
+	public static void Start() {
+		Reset();
+		Scene_Menu.Load();
+		Run(1);
+	}
+
+	public static void Run(float seconds) {
+		Engine.Run(seconds);
+	}
+
+	// Runs frames until the condition holds; false if it did not within the seconds.
+	public static bool RunUntil(Func<bool> condition, float seconds) {
+		for (float t = 0; t < seconds && !condition(); t += 0.05f) Engine.Frame(0.05f);
+		return condition();
+	}
+
+	// Each line as typed, then a few frames (or the line's wait).
+	public static void Do(params string[] lines) {
+		foreach (string line in lines) Run(Math.Max(TouchScreen.Command(line), 0.2f));
+	}
+
+	public static T Find<T>(string name) {
+		return GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().unityObjects[name].GetComponent<T>();
+	}
+
+	public static bool Shown(string name) {
+		return GameObject.Find(name) != null;
+	}
+
+	public static string Text(string name) {
+		return Find<SpriteText>(name).Text;
+	}
+
+	public static User Player { get { return GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().currentUser; } }
+	public static SC_GameLogic Game { get { return GameObject.Find("SC_GameLogic").GetComponent<SC_GameLogic>(); } }
+
+	public static void GuestInLobby() {
+		Start();
+		Do("tap Input_Login_Guest", "wait 2");
+	}
+
+	// A bot game with the player to move.
+	public static void BotGame() {
+		GuestInLobby();
+		Do("tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent", "wait 21");
+		Assert.True(RunUntil(() => Player.IsMyTurn && Game.gameMode == DefinedVars.GameMode.AI, 10));
+	}
+
+	// The player's moves as the rules give them, e.g. "21 -> 32".
+	public static List<Move> PlayerMoves() {
+		return Game.GetCurrentBoard().GetValidMoves(Board.Side.Player);
+	}
+
+	public static void Drag(Move m) {
+		Do("drag Checkers_" + m.FromI + m.FromJ + " Collider_" + m.ToI + m.ToJ);
+	}
+
+	public static int Count(params DefinedVars.SpotKind[] kinds) {
+		return Game.gameMatrix.Cast<CheckerSlot>().Count(c => kinds.Contains(c.spot));
+	}
+
+	// Puts pieces on an empty board, shown as the game shows them.
+	public static void SetBoard(Dictionary<string, DefinedVars.SpotKind> pieces) {
+		SC_GameLogic game = Game;
+		game.EmptyBoard();
+		for (int i = 0; i < 8; i++)
+			for (int j = 0; j < 8; j++) {
+				if ((i + j) % 2 == 0) continue;
+				DefinedVars.SpotKind spot;
+				bool has = pieces.TryGetValue("" + i + j, out spot);
+				if (has) game.gameMatrix[i, j].spot = spot;
+				GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().unityObjects["Checkers_" + i + j].SetActive(has);
+				if (has) Find<PackedSprite>("Checkers_" + i + j + "_Tex").PlayAnim(spot.ToString());
+			}
 	}
 }

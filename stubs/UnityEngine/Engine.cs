@@ -153,7 +153,6 @@ namespace UnityEngine {
 			map[source.transform] = copy.transform;
 			foreach (Component c in source.components.Skip(1)) {
 				Component cc = c.CloneFor(copy);
-				if (cc is MonoBehaviour) ((MonoBehaviour)cc).awoken = ((MonoBehaviour)cc).started = false;
 				copy.components.Add(cc);
 				map[c] = cc;
 			}

@@ -123,8 +123,11 @@ namespace UnityEngine {
 			return go.GetComponent<T>();
 		}
 
+		// As Unity copies what it serializes: a new component with the public fields of this one.
 		internal Component CloneFor(GameObject owner) {
-			Component copy = (Component)MemberwiseClone();
+			Component copy = (Component)Activator.CreateInstance(GetType());
+			for (Type t = GetType(); t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) f.SetValue(copy, f.GetValue(this));
 			copy.go = owner;
 			return copy;
 		}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using com.shephertz.app42.gaming.multiplayer.client;
+
+// The other user of the game server, played by a test through its own client: it records what
+// the server tells it.
+public class WarpPeer : DispatchProxy {
+	public readonly List<KeyValuePair<string, object[]>> Heard = new List<KeyValuePair<string, object[]>>();
+	public WarpClient Client;
+
+	protected override object Invoke(MethodInfo method, object[] args) {
+		Heard.Add(new KeyValuePair<string, object[]>(method.Name, args));
+		return null;
+	}
+
+	public static WarpPeer Connect(string name) {
+		WarpListener listener = DispatchProxy.Create<WarpListener, WarpPeer>();
+		WarpPeer peer = (WarpPeer)(object)listener;
+		peer.Client = new WarpClient();
+		peer.Client.AddListener(listener);
+		peer.Client.Connect(name);
+		peer.Client.Update();
+		return peer;
+	}
+
+	// The values of the last callback of that name, after taking what waits.
+	public object[] Last(string callback) {
+		Client.Update();
+		return Heard.Last(h => h.Key == callback).Value;
+	}
+}
