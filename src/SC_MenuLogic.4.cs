@@ -681,9 +681,9 @@ public partial class SC_MenuLogic : MonoBehaviour
 			if(sc_GuiManager.userConnection != DefinedVars.UserConnection.Guest)
 				sc_AppWarpKit.JoinToLobby();
 			lastState = DefinedVars.MenuState.Login;
-            currentState = DefinedVars.MenuState.Lobby;
+            currentState = DefinedVars.MenuState.CurrencyPick;
 			Loading(false);
-			Lobby(true);
+			Currency_Pick(true);
 		}
 		else 
 		{

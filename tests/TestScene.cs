@@ -66,7 +66,7 @@ static class TestScene {
 
 	public static void GuestInLobby() {
 		Start();
-		Do("tap Input_Login_Guest", "wait 2");
+		Do("tap Input_Login_Guest", "wait 2", "tap Input_Currency_Pick_Virtual");
 	}
 
 	// A bot game with the player to move.
