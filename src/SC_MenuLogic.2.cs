@@ -253,9 +253,9 @@ public partial class SC_MenuLogic : MonoBehaviour
 
         if (_IsActive)
         {
-            // acceptChallengeSelected must be a valid index into _PulledMailList whenever this
-            // panel is shown.
-            sc_GuiManager.unityObjects["Gui_DeleteConfirm_MoneyTxt"].GetComponent<SpriteText>().Text = _PulledMailList[acceptChallengeSelected].betAmount + "$";
+            // deleteSelected must be a valid index into _PulledMailList whenever this panel is
+            // shown.
+            sc_GuiManager.unityObjects["Gui_DeleteConfirm_MoneyTxt"].GetComponent<SpriteText>().Text = _PulledMailList[deleteSelected].betAmount + "$";
         }
     }
 
@@ -679,10 +679,10 @@ public partial class SC_MenuLogic : MonoBehaviour
         //Sound effect
         sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Click");
 
-        // The current state is restored before the loading panel is hidden. Each case below then
-        // sets which screen Back will return to next time.
+        // The current state is restored first; the loading panel is hidden after the cases below,
+        // which read the waiting flags that hiding it clears. Each case sets which screen Back
+        // will return to next time.
         currentState = lastState;
-        Loading(false);
         switch (lastState)
         {
             case DefinedVars.MenuState.CurrencyPick:
@@ -741,13 +741,14 @@ public partial class SC_MenuLogic : MonoBehaviour
                 }
                 if(waitingForRematchResponce)
                 {
-                    waitingForDoubleTheBetResponce = false;
+                    waitingForRematchResponce = false;
                     sc_AppWarpKit.sendPrivateUpdate(sc_GuiManager.currentUser.OpponentApp42Name, DefinedVars.GetBytes("{\"update\":\"CancelRematch\"}"));
                 }
                 lastState = DefinedVars.MenuState.Lobby;
                 GameOver(true);
                 break;
         }
+        Loading(false);
     }
 
     public void Input_Logout_Logout()

@@ -602,6 +602,10 @@ public partial class SC_MenuLogic : MonoBehaviour
 	
 	public void Btn_Buttons_RealMoney_SubmitmCC()
 	{
+		realMoney_UserDetails["CC_Number"] = sc_GuiManager.unityObjects["CC_Number"].GetComponent<SpriteText>().Text;
+		realMoney_UserDetails["CC_CVC"] = sc_GuiManager.unityObjects["CC_CVC"].GetComponent<SpriteText>().Text;
+		realMoney_UserDetails["CC_Exp"] = sc_GuiManager.unityObjects["CC_Expired"].GetComponent<SpriteText>().Text;
+		realMoney_UserDetails["CC_FullName"] = sc_GuiManager.unityObjects["CC_FullName"].GetComponent<SpriteText>().Text;
 		if(CheckIfValid(realMoney_UserDetails))
 		{
 			Debug.Log("pass Check ");

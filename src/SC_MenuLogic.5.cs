@@ -29,7 +29,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
     public void OnGetLiveRoomInfo(LiveRoomInfoEvent eventObj)
     {
-        Debug.Log("OnGetLiveRoomInfo " + eventObj.getResult() + " " + eventObj.getData().getId() + " " + eventObj.getJoinedUsers().Length);
+        Debug.Log("OnGetLiveRoomInfo " + eventObj.getResult() + " " + eventObj.getData().getId() + " " + (eventObj.getJoinedUsers() == null ? 0 : eventObj.getJoinedUsers().Length));
         if (!sc_GuiManager.currentUser.IsConnectedToAppWarp || !isSearchingForOpponent)
         {
             // User isn't connected or isn't searching, Do nothing
@@ -41,6 +41,7 @@ public partial class SC_MenuLogic : MonoBehaviour
             {
                 // delete other user rooms, because the user can only be in 1 room.
                 sc_AppWarpKit.DeleteRoom(eventObj.getData().getId());
+                return;
             }
             string[] joinedUsers = eventObj.getJoinedUsers();
 

@@ -165,10 +165,10 @@ public partial class SC_MenuLogic : MonoBehaviour
 		{
 			int _index = FacebookFriendInfo.findInList( InstalledFacebook, pm.inviterId);
 			
-			_PulledMailList.Add( pm );
-			
 			if(_index >= 0)
 			{
+				_PulledMailList.Add( pm );
+
 				if(!pm.havePulled)
 				{
 					count++;
@@ -603,7 +603,7 @@ public partial class SC_MenuLogic : MonoBehaviour
     {
         Debug.Log("in CheckIfDownloadIsOver");
 
-        while ((!finishedMeGraph) && (!finishedPictureGraph))
+        while ((!finishedMeGraph) || (!finishedPictureGraph))
         {
             Debug.Log("downloading");
             yield return new WaitForSeconds(1);
@@ -751,6 +751,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
 		if(IsSuccess)
 		{	
+			realMoney_UserDetails["Email"] = tempEmail;
 			if(sc_GuiManager.userConnection == DefinedVars.UserConnection.Guest)
 			{
 				sc_DataBaseKit.LoginEmail(sc_GuiManager.currentUser.DeviceUniqueIdentifier, tempEmail, tempPass);
@@ -762,12 +763,6 @@ public partial class SC_MenuLogic : MonoBehaviour
 			
 			tempEmail = String.Empty;
 			tempPass = String.Empty;
-			
-			currentState = DefinedVars.MenuState.Lobby;
-			lastState = DefinedVars.MenuState.CurrencyPick;
-			
-			Loading( false );
-			Lobby(true);
 		}
 		else
 		{

@@ -147,7 +147,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
     {
       return;
     }
-    this.sc_GuiManager.unityObjects["Gui_InviteFriends_Search_Text"].GetComponent<SpriteText>().Text = _Msg;
+    this.sc_GuiManager.unityObjects[this.currentState == DefinedVars.MenuState.FriendsLounge ? "Gui_FriendsLounge_Search_Text" : "Gui_InviteFriends_Search_Text"].GetComponent<SpriteText>().Text = _Msg;
     this.FindFriends(_Msg);
   }
   public void OnKeyboardDone(string _Msg)
@@ -155,7 +155,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
     switch (this.keyboardState)
     {
       case DefinedVars.KeyboardState.Search:
-        this.sc_GuiManager.unityObjects["Gui_InviteFriends_Search_Text"].GetComponent<SpriteText>().Text = _Msg;
+        this.sc_GuiManager.unityObjects[this.currentState == DefinedVars.MenuState.FriendsLounge ? "Gui_FriendsLounge_Search_Text" : "Gui_InviteFriends_Search_Text"].GetComponent<SpriteText>().Text = _Msg;
         this.FindFriends(_Msg);
         return;
       case DefinedVars.KeyboardState.Email:
@@ -437,6 +437,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
     }
     this.sc_GuiManager.currentUser.CurrentUserState = DefinedVars.UserState.Client;
     this.sc_GuiManager.userConnection = DefinedVars.UserConnection.Default;
+    this.sc_GuiManager.currentUser.DeviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
     this.sc_GuiManager.currentUser.IsConnectedToApp42 = false;
     this.sc_GuiManager.currentUser.IsConnectedToAppWarp = false;
     this.isInRegisterFacebookMode = false;

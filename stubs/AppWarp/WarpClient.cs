@@ -178,7 +178,7 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 			Request((s, me) => {
 				Room r;
 				s.Rooms.TryGetValue(roomId ?? "", out r);
-				Tell(s, user, new Message { Kind = "roomInfo", Room = r, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Tell(s, user, new Message { Kind = "roomInfo", Room = r ?? new Room { Id = roomId }, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
 			});
 		}
 
@@ -279,7 +279,7 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void sendPrivateUpdate(string toUser, byte[] update) {
 			Request((s, me) => {
-				if (PlayerOf(s, toUser).Connected) Tell(s, toUser, new Message { Kind = "privateUpdate", Sender = user, Bytes = update });
+				if (toUser != null && PlayerOf(s, toUser).Connected) Tell(s, toUser, new Message { Kind = "privateUpdate", Sender = user, Bytes = update });
 			});
 		}
 
