@@ -147,7 +147,8 @@ public class UISlider : AutoSpriteControlBase {
 }
 
 public class SpriteText : MonoBehaviour, IScreenText {
-	string text = "";
+	// Public as the kit's serialized text, so copies of a layout keep it.
+	public string text = "";
 
 	public float maxWidth;
 	public bool Password { get; set; }
