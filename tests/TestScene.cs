@@ -14,10 +14,17 @@ using Xunit;
 static class TestScene {
 	const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
-	public static void Reset() {
+	public static readonly StringWriter Log = new StringWriter();
+
+	// A new start of the program; the services folder is kept when asked, as another start on the
+	// same machine would find it.
+	public static void Reset(bool keepServices = false) {
 		string folder = Path.Combine(Path.GetTempPath(), "checkers-test-" + Guid.NewGuid());
 		Environment.SetEnvironmentVariable("CHECKERS_PREFS", folder + "-prefs.txt");
-		Environment.SetEnvironmentVariable("CHECKERS_SERVICES", folder);
+		if (!keepServices) Environment.SetEnvironmentVariable("CHECKERS_SERVICES", folder);
+		Environment.SetEnvironmentVariable("CHECKERS_FACEBOOK_USER", null);
+		if (Console.Out != Log) Console.SetOut(Log);
+		Log.GetStringBuilder().Clear();
 		typeof(PlayerPrefs).GetField("keys", Static).SetValue(null, null);
 		Engine.Reset();
 		foreach (Type t in new[] { typeof(SC_GuiManager), typeof(SC_AudioManager) })
@@ -28,10 +35,30 @@ static class TestScene {
 		typeof(FB).GetField("signedIn", Static).SetValue(null, null);
 	}
 
-	public static void Start() {
-		Reset();
+	public static void Start(bool keepServices = false) {
+		Reset(keepServices);
 		Scene_Menu.Load();
 		Run(1);
+	}
+
+	// Runs frames in real time, as the program does beside a second copy, until the condition holds.
+	public static bool Live(Func<bool> condition, float seconds) {
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		double last = 0;
+		while (clock.Elapsed.TotalSeconds < seconds && !condition()) {
+			System.Threading.Thread.Sleep(20);
+			double now = clock.Elapsed.TotalSeconds;
+			Engine.Frame((float)(now - last));
+			last = now;
+		}
+		return condition();
+	}
+
+	// A Facebook user of stubs/Facebook/users.txt signs in and picks the currency.
+	public static void FacebookInLobby(string user, bool keepServices = true, string currency = "Virtual") {
+		Start(keepServices);
+		Environment.SetEnvironmentVariable("CHECKERS_FACEBOOK_USER", user);
+		Do("tap Input_Login_Facebook", "wait 3", "tap Input_Currency_Pick_" + currency, "wait 1");
 	}
 
 	public static void Run(float seconds) {
