@@ -82,3 +82,114 @@ public class TwoPlayerTests {
 		}
 	}
 }
+
+public class OnlineGameTests {
+
+	// Both copies search with the same stake and meet in one room; the test's copy searches first.
+	static SecondCopy Meet() {
+		TestScene.GuestInLobby();
+		SecondCopy other = new SecondCopy("phone-b");
+		Assert.True(other.Until("OnFBInitComplete", 30));
+		TestScene.Do("tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent");
+		Assert.True(TestScene.Live(() => TestScene.Player.IsConnectedToRoom && TestScene.Player.IsRoomCreated, 10));
+		other.Type("tap Input_Login_Guest");
+		Assert.True(other.Until("Input_Currency_Pick_Virtual", 10, "wait 2", "tap Input_Currency_Pick_Virtual", "tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent"));
+		Assert.True(TestScene.Live(() => TestScene.Player.GameStarted, 20));
+		Assert.True(other.Printed("OnGameStarted", 10));
+		TestScene.Live(() => false, 1.5f);
+		return other;
+	}
+
+	static void OpenChatAndSay(string words) {
+		TestScene.Do("tap Controller_Btn_Chat");
+		if (!TestScene.Shown("Input_Chat_Enter")) TestScene.Do("tap Controller_Btn_Chat");
+		TestScene.Do("tap Input_Chat_Enter", "type " + words);
+	}
+
+	[Fact]
+	public void RandomOpponentsMeetSeeTheMoveMirroredAndChatBothWays() {
+		using (SecondCopy other = Meet()) {
+			Assert.Equal(2, TestScene.Player.NumberPlayersInRoom);
+			if (TestScene.Player.IsMyTurn) {
+				TestScene.Do("drag Checkers_21 Collider_32");
+				Assert.True(other.Until("Checkers_45_Tex [", 10, "wait 2", "show"));
+			} else {
+				other.Type("drag Checkers_21 Collider_32");
+				Assert.True(TestScene.Live(() => TestScene.Game.gameMatrix[4, 5].spot != DefinedVars.SpotKind.Empty, 10));
+			}
+
+			OpenChatAndSay("hello there");
+			Assert.True(other.Printed("OnChatReceived hello there", 10));
+			other.Type("tap Controller_Btn_Chat", "tap Controller_Btn_Chat", "tap Input_Chat_Enter", "type fine thanks");
+			Assert.True(TestScene.Live(() => TestScene.Text("Gui_Chat_Text").Contains("fine thanks"), 10));
+			Assert.NotNull(TestScene.Find<Animation>("Input_Game_NewChatRecieved").playing);
+		}
+	}
+
+	[Fact]
+	public void DrawOfferDeclinedThenAcceptedRefundsBothStakes() {
+		using (SecondCopy other = Meet()) {
+			Assert.Equal(99, TestScene.Player.VirtualCurrency);
+			TestScene.Do("tap Controller_Btn_Draw", "tap Input_DrawConfirm_Accept");
+			Assert.True(TestScene.Shown("Input_Loading"));
+			Assert.True(other.Printed("{\"update\":\"Draw\"}", 10));
+			other.Type("tap Input_Draw_Decline");
+			Assert.True(TestScene.Live(() => !TestScene.Shown("Input_Loading") && TestScene.Shown("Input_Game"), 10));
+
+			TestScene.Do("tap Controller_Btn_Draw", "tap Input_DrawConfirm_Accept");
+			Assert.True(other.Until("Input_Draw_Accept", 10, "wait 1", "tap Input_Draw_Accept"));
+			Assert.True(TestScene.Live(() => TestScene.Shown("Gui_Game_Over_LoseDrawText") && TestScene.Player.VirtualCurrency == 100, 10));
+			Assert.Equal("Draw", TestScene.Text("Gui_Game_Over_LoseDrawText"));
+			Assert.True(other.Printed("[Gui_Game_Over_LoseDrawText] Draw", 10));
+			Assert.True(other.Printed("current currency: 100", 10));
+		}
+	}
+
+	[Fact]
+	public void SurrenderPaysTheOtherAndARematchStartsANewGame() {
+		using (SecondCopy other = Meet()) {
+			TestScene.Do("tap Controller_Btn_Quit", "tap Input_Surrender_Accept");
+			Assert.True(TestScene.Live(() => TestScene.Shown("Input_Game_Over_Rematch"), 10));
+			Assert.Equal("You Lose", TestScene.Text("Gui_Game_Over_LoseDrawText"));
+			Assert.True(other.Printed("[Gui_Game_Over_WinText] You Win", 10));
+			Assert.True(other.Printed("current currency: 101", 10));
+
+			TestScene.Do("tap Input_Game_Over_Rematch");
+			Assert.True(other.Printed("{\"update\":\"Rematch\"}", 10));
+			other.Type("tap Input_Rematch_Accept");
+			Assert.True(TestScene.Live(() => TestScene.Player.GameStarted && TestScene.Shown("Input_Game"), 10));
+			Assert.True(TestScene.Live(() => TestScene.Player.VirtualCurrency == 98, 5));
+		}
+	}
+
+	[Fact]
+	public void DoubledBetIsAcceptedAndACancelledRematchReachesTheOther() {
+		using (SecondCopy other = Meet()) {
+			TestScene.Do("tap Controller_Btn_Quit", "tap Input_Surrender_Accept");
+			Assert.True(TestScene.Live(() => TestScene.Shown("Input_Game_Over_Rematch"), 10));
+			Assert.True(other.Printed("You Win", 10));
+
+			TestScene.Do("tap Input_Game_Over_Rematch", "tap Input_Loading_Back");
+			Assert.True(other.Printed("{\"update\":\"CancelRematch\"}", 10));
+			Assert.True(TestScene.Shown("Input_Game_Over_Double_The_Bet"));
+
+			TestScene.Do("tap Input_Game_Over_Double_The_Bet");
+			Assert.True(other.Printed("{\"update\":\"DoubleTheBet\"}", 10));
+			other.Type("tap Input_Double_The_Bet_Accept");
+			Assert.True(TestScene.Live(() => TestScene.Player.GameStarted, 10));
+			Assert.Equal(2, TestScene.Player.RoomBet);
+			Assert.Equal("2$", TestScene.Text("Gui_Game_Money_Text"));
+		}
+	}
+
+	[Fact]
+	public void OpponentLeavingWinsTheGame() {
+		using (SecondCopy other = Meet()) {
+			other.Type("quit");
+			Assert.True(TestScene.Live(() => TestScene.Shown("Gui_Game_Over_WinText"), 15));
+			Assert.Equal("You Win", TestScene.Text("Gui_Game_Over_WinText"));
+			Assert.True(TestScene.Shown("Gui_Game_Over_Opponent_Left"));
+			Assert.True(TestScene.Live(() => TestScene.Player.VirtualCurrency == 101, 5));
+		}
+	}
+}
