@@ -183,6 +183,19 @@ public class OnlineGameTests {
 	}
 
 	[Fact]
+	public void TimedOutTurnIsPlayedAndSentToTheOther() {
+		using (SecondCopy other = Meet()) {
+			if (TestScene.Player.IsMyTurn) {
+				Assert.True(TestScene.Live(() => !TestScene.Player.IsMyTurn, 25));
+				Assert.True(other.Printed("OnMoveCompleted : {\"Moves\":1", 5));
+			} else {
+				Assert.True(TestScene.Live(() => TestScene.Player.IsMyTurn, 25));
+				Assert.Contains("OnMoveCompleted : {\"Moves\":1", TestScene.Log.ToString());
+			}
+		}
+	}
+
+	[Fact]
 	public void OpponentLeavingWinsTheGame() {
 		using (SecondCopy other = Meet()) {
 			other.Type("quit");
@@ -191,5 +204,57 @@ public class OnlineGameTests {
 			Assert.True(TestScene.Shown("Gui_Game_Over_Opponent_Left"));
 			Assert.True(TestScene.Live(() => TestScene.Player.VirtualCurrency == 101, 5));
 		}
+	}
+}
+
+public class AccountTests {
+
+	[Fact]
+	public void RealCurrencyRegisterLoginCardAndRefusedDeposit() {
+		TestScene.Start();
+		TestScene.Do("tap Input_Login_Guest", "wait 2", "tap Input_Currency_Pick_Real", "tap Input_Real_Currency_Login_Register", "tap Input_Register_Ok");
+		Assert.True(TestScene.Shown("Gui_Register_Incorrect"));
+		TestScene.Do("tap Input_Register_Email", "type ann@example.com", "tap Input_Register_Password", "type pw1",
+			"tap Input_Register_RePassword", "type pw2", "tap Input_Register_Ok");
+		Assert.True(TestScene.Shown("Gui_Register_PasswordsNotMatched"));
+		GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>().RegisterRealCurrencyUser("bob@example.com", "x", "0");
+		TestScene.Do("tap Input_Register_Email", "type bob@example.com", "tap Input_Register_RePassword", "type pw1", "tap Input_Register_Ok", "wait 1");
+		Assert.True(TestScene.Shown("Gui_Register_EmailExists"));
+
+		TestScene.Do("tap Input_Register_Email", "type ann@example.com", "tap Input_Register_Password", "type pw1",
+			"tap Input_Register_RePassword", "type pw1", "tap Input_Register_Ok", "wait 1");
+		Assert.True(TestScene.Shown("Input_Lobby_Play"));
+		Assert.Equal("0$", TestScene.Text("Gui_Lobby_MoneyTxt"));
+
+		TestScene.Do("tap Input_Lobby_InApp", "tap Btn_Buttons_RealMoney_AddCC_First", "tap Btn_Buttons_RealMoney_NewCC_CCNumber", "type 4111111111111111",
+			"tap Btn_Buttons_RealMoney_NewCC_CC_CVC", "type 123", "tap Btn_Buttons_RealMoney_NewCC_CCExp", "type 12/24",
+			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
+		Assert.True(TestScene.Shown("CC_List/CC1/card1"));
+		Assert.Equal("4111111111111111", TestScene.Find<UIScrollList>("CC_List").GetItem(0).transform.FindChild("CC_Number").GetComponent<SpriteText>().Text);
+
+		TestScene.Do("tap CC_List/CC1/card1", "tap Btn_Buttons_RealMoney_Amount", "type 20", "tap Btn_Buttons_RealMoney_CashIn", "wait 1");
+		Assert.Equal("Deposit Error", TestScene.Text("ErrorMessage"));
+		TestScene.Do("tap Btn_Buttons_RealMoney_PaymentBack");
+		Assert.True(TestScene.Shown("Input_Lobby_Play"));
+		Assert.Equal(0, TestScene.Player.RealCurrency);
+	}
+
+	[Fact]
+	public void GuestAfterAFacebookLogoutPlaysWithTheGuestsOwnCoins() {
+		TestScene.FacebookInLobby("1001", false);
+		TestScene.Do("tap Input_Lobby_Friends", "tap Input_PlayRequests_Logout", "tap Input_Logout_Logout");
+		Assert.True(TestScene.Shown("Input_Login_Guest"));
+
+		TestScene.Do("tap Input_Login_Guest", "wait 2", "tap Input_Currency_Pick_Virtual", "tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent", "wait 22");
+		Assert.True(TestScene.Player.GameStarted);
+		Assert.True(TestScene.RunUntil(() => TestScene.Player.VirtualCurrency == 99, 2));
+		SC_DataBaseKit db = GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>();
+		List<string> replies = new List<string>();
+		Action<bool, string> onSign = (ok, reply) => replies.Add(reply);
+		SC_DataBaseKit.OnSignToServer += onSign;
+		db.SignUp("Checkers4Friends", "alice@example.com", 100, "", "1001", "", "", "", "", 0);
+		TestScene.Run(0.2f);
+		SC_DataBaseKit.OnSignToServer -= onSign;
+		Assert.Contains("\"CurrentVirtualCurrency\":\"100\"", replies.Single());
 	}
 }
