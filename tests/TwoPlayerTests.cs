@@ -183,6 +183,24 @@ public class OnlineGameTests {
 	}
 
 	[Fact]
+	public void DeclinedDoubleReturnsToGameOverAndDeclinedRematchToTheLobby() {
+		using (SecondCopy other = Meet()) {
+			TestScene.Do("tap Controller_Btn_Quit", "tap Input_Surrender_Accept");
+			Assert.True(TestScene.Live(() => TestScene.Shown("Input_Game_Over_Double_The_Bet"), 10));
+			Assert.True(other.Printed("You Win", 10));
+
+			TestScene.Do("tap Input_Game_Over_Double_The_Bet");
+			Assert.True(other.Until("Input_Double_The_Bet_Decline", 10, "wait 1", "tap Input_Double_The_Bet_Decline"));
+			Assert.True(TestScene.Live(() => TestScene.Shown("Input_Game_Over_Rematch"), 10));
+			Assert.Equal(1, TestScene.Player.RoomBet);
+
+			TestScene.Do("tap Input_Game_Over_Rematch");
+			Assert.True(other.Until("Input_Rematch_Decline", 10, "wait 1", "tap Input_Rematch_Decline"));
+			Assert.True(TestScene.Live(() => TestScene.Shown("Input_Lobby_Play"), 10));
+		}
+	}
+
+	[Fact]
 	public void TimedOutTurnIsPlayedAndSentToTheOther() {
 		using (SecondCopy other = Meet()) {
 			if (TestScene.Player.IsMyTurn) {
