@@ -19,6 +19,12 @@ public static class FacebookKit {
 		return result.Error == null ? MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object> : null;
 	}
 
+	// Hands a graph answer to the event's handlers, unless it is an error.
+	static void Hand(FBResult result, Action<Dictionary<string, object>> handlers) {
+		Dictionary<string, object> answer = Parse(result);
+		if (answer != null && handlers != null) handlers(answer);
+	}
+
 	public static void InitFacebook() {
 		FB.Init(() => { if (OnFBInitComplete != null) OnFBInitComplete(FB.IsLoggedIn); });
 	}
@@ -35,10 +41,7 @@ public static class FacebookKit {
 	}
 
 	public static void GetMeGraph() {
-		FB.API("/me", result => {
-			Dictionary<string, object> me = Parse(result);
-			if (me != null && OnMeGraphCallBack != null) OnMeGraphCallBack(me);
-		});
+		FB.API("/me", result => Hand(result, OnMeGraphCallBack));
 	}
 
 	public static void GetMyPictureGraph() {
@@ -50,17 +53,11 @@ public static class FacebookKit {
 	}
 
 	public static void GetInstalledFriendsGraph() {
-		FB.API("/me/friends", result => {
-			Dictionary<string, object> friends = Parse(result);
-			if (friends != null && OnInstalledFriendsGraphCallBack != null) OnInstalledFriendsGraphCallBack(friends);
-		});
+		FB.API("/me/friends", result => Hand(result, OnInstalledFriendsGraphCallBack));
 	}
 
 	public static void GetInvitableFriendsGraph() {
-		FB.API("/me/invitable_friends", result => {
-			Dictionary<string, object> friends = Parse(result);
-			if (friends != null && OnInvitableFriendsGraphCallBack != null) OnInvitableFriendsGraphCallBack(friends);
-		});
+		FB.API("/me/invitable_friends", result => Hand(result, OnInvitableFriendsGraphCallBack));
 	}
 
 	public static void InviteFriend(string facebookId) {

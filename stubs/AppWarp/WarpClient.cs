@@ -99,6 +99,16 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 			return r == null ? null : new RoomData { Id = r.Id, Name = r.Name, Owner = r.Owner };
 		}
 
+		// The room of that id, or null.
+		static Room RoomOf(State s, string roomId) {
+			Room r;
+			return roomId != null && s.Rooms.TryGetValue(roomId, out r) ? r : null;
+		}
+
+		static byte Found(Room r) {
+			return r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS;
+		}
+
 		void Request(Action<State, Player> action) {
 			if (user == null) return;
 			ServiceStore.Update<State, bool>("appwarp", s => {
@@ -160,10 +170,9 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void DeleteRoom(string roomId) {
 			Request((s, me) => {
-				Room r;
-				s.Rooms.TryGetValue(roomId ?? "", out r);
-				s.Rooms.Remove(roomId ?? "");
-				Tell(s, user, new Message { Kind = "deleteRoom", Room = r, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Room r = RoomOf(s, roomId);
+				if (r != null) s.Rooms.Remove(roomId);
+				Tell(s, user, new Message { Kind = "deleteRoom", Room = r, Result = Found(r) });
 			});
 		}
 
@@ -176,16 +185,15 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void GetLiveRoomInfo(string roomId) {
 			Request((s, me) => {
-				Room r;
-				s.Rooms.TryGetValue(roomId ?? "", out r);
-				Tell(s, user, new Message { Kind = "roomInfo", Room = r ?? new Room { Id = roomId }, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Room r = RoomOf(s, roomId);
+				Tell(s, user, new Message { Kind = "roomInfo", Room = r ?? new Room { Id = roomId }, Result = Found(r) });
 			});
 		}
 
 		public void JoinRoom(string roomId) {
 			Request((s, me) => {
-				Room r;
-				if (!s.Rooms.TryGetValue(roomId ?? "", out r) || (r.Joined.Count >= r.MaxUsers && !r.Joined.Contains(user))) {
+				Room r = RoomOf(s, roomId);
+				if (r == null || (r.Joined.Count >= r.MaxUsers && !r.Joined.Contains(user))) {
 					Tell(s, user, new Message { Kind = "joinRoom", Room = r, Result = WarpResponseResultCode.RESOURCE_NOT_FOUND });
 					return;
 				}
@@ -199,32 +207,31 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void SubscribeRoom(string roomId) {
 			Request((s, me) => {
-				Room r;
-				if (s.Rooms.TryGetValue(roomId ?? "", out r) && !r.Subscribed.Contains(user)) r.Subscribed.Add(user);
-				Tell(s, user, new Message { Kind = "subscribeRoom", Room = r, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Room r = RoomOf(s, roomId);
+				if (r != null && !r.Subscribed.Contains(user)) r.Subscribed.Add(user);
+				Tell(s, user, new Message { Kind = "subscribeRoom", Room = r, Result = Found(r) });
 			});
 		}
 
 		public void UnsubscribeRoom(string roomId) {
 			Request((s, me) => {
-				Room r;
-				if (s.Rooms.TryGetValue(roomId ?? "", out r)) r.Subscribed.Remove(user);
-				Tell(s, user, new Message { Kind = "unsubscribeRoom", Room = r, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Room r = RoomOf(s, roomId);
+				if (r != null) r.Subscribed.Remove(user);
+				Tell(s, user, new Message { Kind = "unsubscribeRoom", Room = r, Result = Found(r) });
 			});
 		}
 
 		public void LeaveRoom(string roomId) {
 			Request((s, me) => {
-				Room r;
-				s.Rooms.TryGetValue(roomId ?? "", out r);
+				Room r = RoomOf(s, roomId);
 				if (r != null && me.RoomId == r.Id) LeaveRoom(s, me);
-				Tell(s, user, new Message { Kind = "leaveRoom", Room = r, Result = r == null ? WarpResponseResultCode.RESOURCE_NOT_FOUND : WarpResponseResultCode.SUCCESS });
+				Tell(s, user, new Message { Kind = "leaveRoom", Room = r, Result = Found(r) });
 			});
 		}
 
 		void LeaveRoom(State s, Player me) {
-			Room r;
-			if (me.RoomId == null || !s.Rooms.TryGetValue(me.RoomId, out r)) return;
+			Room r = RoomOf(s, me.RoomId);
+			if (r == null) return;
 			r.Joined.Remove(user);
 			r.Subscribed.Remove(user);
 			me.RoomId = null;
@@ -234,8 +241,8 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 		// The first user who joined the room has the first turn.
 		public void startGame() {
 			Request((s, me) => {
-				Room r;
-				if (me.RoomId == null || !s.Rooms.TryGetValue(me.RoomId, out r) || r.Joined.Count == 0) {
+				Room r = RoomOf(s, me.RoomId);
+				if (r == null || r.Joined.Count == 0) {
 					Tell(s, user, new Message { Kind = "startGameDone", Result = WarpResponseResultCode.BAD_REQUEST });
 					return;
 				}
@@ -248,8 +255,8 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void stopGame() {
 			Request((s, me) => {
-				Room r;
-				if (me.RoomId == null || !s.Rooms.TryGetValue(me.RoomId, out r) || !r.Started) return;
+				Room r = RoomOf(s, me.RoomId);
+				if (r == null || !r.Started) return;
 				r.Started = false;
 				foreach (string u in r.Joined) Tell(s, u, new Message { Kind = "gameStopped", Sender = user, Room = r });
 			});
@@ -258,8 +265,8 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 		// Only the user whose turn it is may move; the turn then passes to the other user.
 		public void sendMove(string moveData) {
 			Request((s, me) => {
-				Room r;
-				if (me.RoomId == null || !s.Rooms.TryGetValue(me.RoomId, out r) || !r.Started || r.NextTurn != user) {
+				Room r = RoomOf(s, me.RoomId);
+				if (r == null || !r.Started || r.NextTurn != user) {
 					Tell(s, user, new Message { Kind = "sendMoveDone", Result = WarpResponseResultCode.BAD_REQUEST });
 					return;
 				}
@@ -271,8 +278,8 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void SendChat(string message) {
 			Request((s, me) => {
-				Room r;
-				if (me.RoomId != null && s.Rooms.TryGetValue(me.RoomId, out r))
+				Room r = RoomOf(s, me.RoomId);
+				if (r != null)
 					foreach (string u in r.Joined) Tell(s, u, new Message { Kind = "chat", Sender = user, Text = message });
 			});
 		}
@@ -285,16 +292,17 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 
 		public void SendUpdatePeers(byte[] update) {
 			Request((s, me) => {
-				Room r;
-				if (me.RoomId != null && s.Rooms.TryGetValue(me.RoomId, out r))
+				Room r = RoomOf(s, me.RoomId);
+				if (r != null)
 					foreach (string u in r.Joined.Where(u => u != user)) Tell(s, u, new Message { Kind = "updatePeers", Sender = user, Bytes = update });
 			});
 		}
 
 		// Hands the waiting events to the listeners; called once a frame.
 		public void Update() {
-			if (user == null || ServiceStore.Changed("appwarp") == seen) return;
-			seen = ServiceStore.Changed("appwarp");
+			DateTime changed = ServiceStore.Changed("appwarp");
+			if (user == null || changed == seen) return;
+			seen = changed;
 			List<Message> inbox = ServiceStore.Update<State, List<Message>>("appwarp", s => {
 				Player me = PlayerOf(s, user);
 				List<Message> taken = me.Inbox.ToList();

@@ -98,7 +98,7 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject, ITouchT
 	void DragDrop(GameObject receiver, EZDragDropEvent evt) {
 		EZDragDropParams parms = new EZDragDropParams { evt = evt, dragObj = this };
 		foreach (MonoBehaviour b in receiver.GetComponents<MonoBehaviour>().ToList()) {
-			System.Reflection.MethodInfo m = b.GetType().GetMethod("OnEZDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			System.Reflection.MethodInfo m = Engine.FindMethod(b.GetType(), "OnEZDragDrop");
 			if (m != null) m.Invoke(b, new object[] { parms });
 		}
 	}

@@ -45,8 +45,9 @@ public sealed class FB {
 	}
 
 	public static void Login(string scope, Action<FBResult> callback) {
-		string id = Environment.GetEnvironmentVariable("CHECKERS_FACEBOOK_USER") ?? Users()[0][0];
-		if (!Users().Any(u => u[0] == id)) {
+		List<string[]> users = Users();
+		string id = Environment.GetEnvironmentVariable("CHECKERS_FACEBOOK_USER") ?? users[0][0];
+		if (!users.Any(u => u[0] == id)) {
 			Answer(callback, null, "no Facebook user " + id + " on this machine");
 			return;
 		}
@@ -65,7 +66,8 @@ public sealed class FB {
 			Answer(callback, null, "not signed in");
 			return;
 		}
-		string[] me = Users().First(u => u[0] == signedIn);
+		List<string[]> users = Users();
+		string[] me = users.First(u => u[0] == signedIn);
 		List<string> installed = ServiceStore.Update<Installs, List<string>>("facebook", i => i.SignedIn);
 		switch (query) {
 		case "/me":
@@ -79,7 +81,7 @@ public sealed class FB {
 		case "/me/friends":
 		case "/me/invitable_friends":
 			bool wantInstalled = query == "/me/friends";
-			Answer(callback, new Dictionary<string, object> { { "data", Users().Where(u => u[0] != signedIn && installed.Contains(u[0]) == wantInstalled)
+			Answer(callback, new Dictionary<string, object> { { "data", users.Where(u => u[0] != signedIn && installed.Contains(u[0]) == wantInstalled)
 				.Select(u => (object)new Dictionary<string, object> { { "id", u[0] }, { "name", u[1] }, { "picture", Picture() }, { "installed", wantInstalled } }).ToList() } });
 			break;
 		default:

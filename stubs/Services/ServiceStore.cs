@@ -9,17 +9,14 @@ using System.Threading;
 public static class ServiceStore {
 	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
-	public static string Folder {
-		get {
-			string folder = Environment.GetEnvironmentVariable("CHECKERS_SERVICES") ?? Path.Combine(Path.GetTempPath(), "checkers-services");
-			Directory.CreateDirectory(folder);
-			return folder;
-		}
+	static string FileOf(string service) {
+		return Path.Combine(Environment.GetEnvironmentVariable("CHECKERS_SERVICES") ?? Path.Combine(Path.GetTempPath(), "checkers-services"), service + ".json");
 	}
 
 	// Loads the service's state, lets change work on it, saves it and returns change's answer.
 	public static R Update<T, R>(string service, Func<T, R> change) where T : new() {
-		string file = Path.Combine(Folder, service + ".json");
+		string file = FileOf(service);
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
 		for (int tries = 0; ; tries++) {
 			try {
 				using (new FileStream(file + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None)) {
@@ -40,6 +37,6 @@ public static class ServiceStore {
 	}
 
 	public static DateTime Changed(string service) {
-		return File.GetLastWriteTimeUtc(Path.Combine(Folder, service + ".json"));
+		return File.GetLastWriteTimeUtc(FileOf(service));
 	}
 }

@@ -58,10 +58,14 @@ namespace UnityEngine {
 			return 0;
 		}
 
+		static Dictionary<string, Type> componentTypes;
+
 		static Type FindType(string name) {
-			Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-				.FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
-			if (type == null) throw new FormatException("layout: no component type " + name);
+			if (componentTypes == null)
+				componentTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+					.Where(t => typeof(Component).IsAssignableFrom(t)).GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
+			Type type;
+			if (!componentTypes.TryGetValue(name, out type)) throw new FormatException("layout: no component type " + name);
 			return type;
 		}
 
