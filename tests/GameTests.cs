@@ -20,7 +20,7 @@ public class GameTests {
 		if (!playerFirst) opponent.Client.JoinRoom(room);
 		TestScene.Player.RoomID = room;
 		TestScene.Player.OpponentApp42Name = "Opponent";
-		GameObject.Find("SC_Managers").GetComponent<SC_AppWarpKit>().JoinToRoom(room);
+		TestScene.Manager<SC_AppWarpKit>().JoinToRoom(room);
 		TestScene.Run(1);
 		if (playerFirst) opponent.Client.JoinRoom(room);
 		opponent.Client.startGame();

@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests {
 
 	static void Stake(int coins) {
-		GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>().UpdateUserCurrency(SystemInfo.deviceUniqueIdentifier, coins, SC_DataBaseKit.CurrencyAction.Subtraction);
+		TestScene.Manager<SC_DataBaseKit>().UpdateUserCurrency(SystemInfo.deviceUniqueIdentifier, coins, SC_DataBaseKit.CurrencyAction.Subtraction);
 		TestScene.Run(0.5f);
 	}
 
@@ -136,7 +136,7 @@ public class MenuTests {
 	[Fact]
 	public void SpeakersToggleMutesAndIsSaved() {
 		TestScene.BotGame();
-		SC_AudioManager audio = GameObject.Find("SC_Managers").GetComponent<SC_AudioManager>();
+		SC_AudioManager audio = TestScene.Manager<SC_AudioManager>();
 		TestScene.Do("tap Controller_Btn_Speakers", "wait 1");
 
 		Assert.Equal("true", PlayerPrefs.GetString("Muted"));

@@ -76,8 +76,13 @@ static class TestScene {
 		foreach (string line in lines) Run(Math.Max(TouchScreen.Command(line), 0.2f));
 	}
 
+	// A component of SC_Managers, where the scene keeps the GUI root and the service kits.
+	public static T Manager<T>() {
+		return GameObject.Find("SC_Managers").GetComponent<T>();
+	}
+
 	public static T Find<T>(string name) {
-		return GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().unityObjects[name].GetComponent<T>();
+		return Manager<SC_GuiManager>().unityObjects[name].GetComponent<T>();
 	}
 
 	public static bool Shown(string name) {
@@ -88,7 +93,7 @@ static class TestScene {
 		return Find<SpriteText>(name).Text;
 	}
 
-	public static User Player { get { return GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().currentUser; } }
+	public static User Player { get { return Manager<SC_GuiManager>().currentUser; } }
 	public static SC_GameLogic Game { get { return GameObject.Find("SC_GameLogic").GetComponent<SC_GameLogic>(); } }
 
 	public static void GuestInLobby() {
@@ -126,7 +131,7 @@ static class TestScene {
 				DefinedVars.SpotKind spot;
 				bool has = pieces.TryGetValue("" + i + j, out spot);
 				if (has) game.gameMatrix[i, j].spot = spot;
-				GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>().unityObjects["Checkers_" + i + j].SetActive(has);
+				Manager<SC_GuiManager>().unityObjects["Checkers_" + i + j].SetActive(has);
 				if (has) Find<PackedSprite>("Checkers_" + i + j + "_Tex").PlayAnim(spot.ToString());
 			}
 	}

@@ -37,7 +37,7 @@ public class TwoPlayerTests {
 	public void PlayRequestRowsMatchTheirMailsAndADeletedOneStaysDeleted() {
 		TestScene.FacebookInLobby("1002", false);
 		TestScene.FacebookInLobby("1001");
-		SC_DataBaseKit db = GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>();
+		SC_DataBaseKit db = TestScene.Manager<SC_DataBaseKit>();
 		db.PushMail("1004", "1001", "10", "Checkers4Friends", "VirtualCurrency");
 		db.PushMail("1002", "1001", "5", "Checkers4Friends", "VirtualCurrency");
 		db.PushMail("1002", "1001", "1", "Checkers4Friends", "VirtualCurrency");
@@ -235,7 +235,7 @@ public class AccountTests {
 		TestScene.Do("tap Input_Register_Email", "type ann@example.com", "tap Input_Register_Password", "type pw1",
 			"tap Input_Register_RePassword", "type pw2", "tap Input_Register_Ok");
 		Assert.True(TestScene.Shown("Gui_Register_PasswordsNotMatched"));
-		GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>().RegisterRealCurrencyUser("bob@example.com", "x", "0");
+		TestScene.Manager<SC_DataBaseKit>().RegisterRealCurrencyUser("bob@example.com", "x", "0");
 		TestScene.Do("tap Input_Register_Email", "type bob@example.com", "tap Input_Register_RePassword", "type pw1", "tap Input_Register_Ok", "wait 1");
 		Assert.True(TestScene.Shown("Gui_Register_EmailExists"));
 
@@ -266,7 +266,7 @@ public class AccountTests {
 		TestScene.Do("tap Input_Login_Guest", "wait 2", "tap Input_Currency_Pick_Virtual", "tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent", "wait 22");
 		Assert.True(TestScene.Player.GameStarted);
 		Assert.True(TestScene.RunUntil(() => TestScene.Player.VirtualCurrency == 99, 2));
-		SC_DataBaseKit db = GameObject.Find("SC_Managers").GetComponent<SC_DataBaseKit>();
+		SC_DataBaseKit db = TestScene.Manager<SC_DataBaseKit>();
 		List<string> replies = new List<string>();
 		Action<bool, string> onSign = (ok, reply) => replies.Add(reply);
 		SC_DataBaseKit.OnSignToServer += onSign;
