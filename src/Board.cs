@@ -1060,10 +1060,10 @@ public class Board {
                         jumps.Add(new Move(_I, _J, i + 1, j + 1, eatenI, eatenJ, true, false));
 						i ++;
 						j ++;
-						// Set only if at least one landing square was found. With none, the outer
-						// scan continues past the enemy.
 						foundEnemy = true;
 					}
+					// The enemy ends the search in this direction, with or without a landing square.
+					foundEnemy = true;
 				}
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
@@ -1074,6 +1074,7 @@ public class Board {
 						j ++;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			i = i + 1;
@@ -1097,6 +1098,7 @@ public class Board {
 						j --;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
@@ -1107,6 +1109,7 @@ public class Board {
 						j --;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			
@@ -1131,6 +1134,7 @@ public class Board {
 						j ++;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
@@ -1141,6 +1145,7 @@ public class Board {
 						j ++;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			
@@ -1166,6 +1171,7 @@ public class Board {
 						j --;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			if (!foundEnemy && this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedKing ) {
@@ -1176,6 +1182,7 @@ public class Board {
 						j --;
 						foundEnemy = true;
 					}
+					foundEnemy = true;
 				}
 			}
 			

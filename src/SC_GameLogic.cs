@@ -773,6 +773,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}
 			}	
@@ -815,6 +816,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}
 			}	
@@ -855,6 +857,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ++;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 			}	
@@ -894,6 +897,7 @@ public class SC_GameLogic : MonoBehaviour {
 							tmpJ--;
 							isFriend = true;
 						}
+						isFriend = true;
 					}
 				}	
 			}	

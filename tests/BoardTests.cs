@@ -6,11 +6,11 @@ using Xunit;
 // valid moves, cloned, moved on and counted.
 public class BoardTests {
 
-	static CheckerSlot[,] EmptyMatrix() {
+	static CheckerSlot[,] EmptyMatrix(int dark = 1) {
 		CheckerSlot[,] m = new CheckerSlot[DefinedVars.BoardSize, DefinedVars.BoardSize];
 		for (int i = 0; i < DefinedVars.BoardSize; i++)
 			for (int j = 0; j < DefinedVars.BoardSize; j++)
-				m[i, j] = new CheckerSlot { spot = (i + j) % 2 == 1 ? DefinedVars.SpotKind.Empty : DefinedVars.SpotKind.Blocked };
+				m[i, j] = new CheckerSlot { spot = (i + j) % 2 == dark ? DefinedVars.SpotKind.Empty : DefinedVars.SpotKind.Blocked };
 		return m;
 	}
 
@@ -81,5 +81,22 @@ public class BoardTests {
 		Assert.Equal(DefinedVars.SpotKind.BlackKing, after.gameMatrix[6, 5].spot);
 		Assert.Equal(1, after.GetNumCheckers(Board.Side.AI));
 		Assert.Equal(1, after.GetNumKings(Board.Side.Player));
+	}
+
+	[Fact]
+	public void KingCannotCaptureTwoPiecesInARow() {
+		CheckerSlot[,] m = EmptyMatrix(0);
+		m[2, 2].spot = DefinedVars.SpotKind.RedKing;
+		m[3, 3].spot = DefinedVars.SpotKind.BlackRegular;
+		m[4, 4].spot = DefinedVars.SpotKind.BlackRegular;
+		m[3, 1].spot = DefinedVars.SpotKind.BlackRegular;
+		Assert.Equal(new[] { "22 -> 40 eats 31" }, Moves(new Board(DefinedVars.GameSide.Red, false, 0, 0, 0, 0, m), Board.Side.Player));
+
+		m = EmptyMatrix(0);
+		m[5, 5].spot = DefinedVars.SpotKind.BlackKing;
+		m[4, 4].spot = DefinedVars.SpotKind.RedRegular;
+		m[3, 3].spot = DefinedVars.SpotKind.RedRegular;
+		m[4, 6].spot = DefinedVars.SpotKind.RedRegular;
+		Assert.Equal(new[] { "55 -> 37 eats 46" }, Moves(new Board(DefinedVars.GameSide.Red, false, 0, 0, 0, 0, m), Board.Side.AI));
 	}
 }
