@@ -74,6 +74,7 @@ public class TwoPlayerTests {
 			Assert.True(bob.Until("FB Id to Play: 1001", 10, "tap Input_PlayRequests_ScrollList/0/Input_PlayFriend", "tap Input_AcceptChallenge_Accept"));
 
 			Assert.True(TestScene.Live(() => TestScene.Shown("Input_PlayInvitaion_Play"), 10));
+			Assert.True(TestScene.Live(() => TestScene.Find<MeshRenderer>("Gui_PlayInvitation_ProfilePic").material.mainTexture != null, 5));
 			TestScene.Do("tap Input_PlayInvitaion_Play");
 			Assert.True(TestScene.Live(() => TestScene.Player.GameStarted, 15));
 			Assert.True(bob.Printed("OnGameStarted 1001", 10));
