@@ -15,13 +15,13 @@ public static class Scene_Menu {
 			managers.AddComponent<SC_NotificationKit>();
 			managers.AddComponent<GCMReceiver>();
 
+			new GameObject("SC_GameLogic") { tag = "UnityObjects" }.AddComponent<SC_GameLogic>();
 			SC_MenuLogic menu = new GameObject("SC_MenuLogic") { tag = "UnityObjects" }.AddComponent<SC_MenuLogic>();
 			menu._InstalledFriendsItemContainer = (GameObject)Resources.Load("Rows/InstalledFriendRow");
 			menu._InvitableFriendsItemContainer = (GameObject)Resources.Load("Rows/InvitableFriendRow");
 			menu._PlayRequestsItemContainer = (GameObject)Resources.Load("Rows/PlayRequestRow");
 			menu._CreditsContainer = (GameObject)Resources.Load("Rows/CreditsContainer");
 
-			new GameObject("SC_GameLogic") { tag = "UnityObjects" }.AddComponent<SC_GameLogic>();
 			new GameObject("SC_MenuController").AddComponent<SC_MenuController>();
 			new GameObject("SC_GameController").AddComponent<SC_GameController>();
 		});

@@ -103,7 +103,6 @@ public class OnlineGameTests {
 
 	static void OpenChatAndSay(string words) {
 		TestScene.Do("tap Controller_Btn_Chat");
-		if (!TestScene.Shown("Input_Chat_Enter")) TestScene.Do("tap Controller_Btn_Chat");
 		TestScene.Do("tap Input_Chat_Enter", "type " + words);
 	}
 
@@ -121,7 +120,7 @@ public class OnlineGameTests {
 
 			OpenChatAndSay("hello there");
 			Assert.True(other.Printed("OnChatReceived hello there", 10));
-			other.Type("tap Controller_Btn_Chat", "tap Controller_Btn_Chat", "tap Input_Chat_Enter", "type fine thanks");
+			other.Type("tap Controller_Btn_Chat", "tap Input_Chat_Enter", "type fine thanks");
 			Assert.True(TestScene.Live(() => TestScene.Text("Gui_Chat_Text").Contains("fine thanks"), 10));
 			Assert.NotNull(TestScene.Find<Animation>("Input_Game_NewChatRecieved").playing);
 		}

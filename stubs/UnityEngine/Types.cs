@@ -124,6 +124,7 @@ namespace UnityEngine {
 
 		public void Play() {
 			endsAt = Engine.time + (clip == null ? 0 : clip.length);
+			if (clip != null) Console.WriteLine("  [" + name + "] " + clip.name);
 		}
 	}
 
