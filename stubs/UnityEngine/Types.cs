@@ -115,7 +115,8 @@ namespace UnityEngine {
 		public float length { get { return seconds; } }
 	}
 
-	// Plays nothing aloud: a source is busy for the length of its clip on the frame clock.
+	// Plays nothing aloud: prints the clip it plays, and a source is busy for the length of its clip
+	// on the frame clock.
 	public sealed class AudioSource : Behaviour {
 		float endsAt = float.MinValue;
 
