@@ -1952,11 +1952,13 @@ public class SC_GameLogic : MonoBehaviour {
 			if(gameMatrix[tmpI,tmpJ].spot != DefinedVars.SpotKind.Empty){
 				sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Eat");
 				RemoveChecker(tmpI,tmpJ);
+				IsLastMoveJump = true;
 				return;
 			}
 			tmpI+= signI;
 			tmpJ+= signJ;
 		}
+		IsLastMoveJump = false;
 		sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Move");
 	}
 	
@@ -2012,6 +2014,7 @@ public class SC_GameLogic : MonoBehaviour {
 	//then calls the AIMove method to determine the best move
     public IEnumerator AITurn(){
 		curTime = TurnTime;
+		toBurn = false;
 		sc_GuiManager.unityObjects["View_PlayerTurnBox"].SetActive(false);
 		sc_GuiManager.unityObjects["View_OpponentTurnBox"].SetActive(true);
         float waitTime = UnityEngine.Random.Range(0.5f,1f);
@@ -2228,7 +2231,7 @@ public class SC_GameLogic : MonoBehaviour {
 			sc_GuiManager.currentUser.IsDraw = true;
 		sc_GuiManager.unityObjects["SC_MenuLogic"].GetComponent<SC_MenuLogic>().GameStoppedAI();
 		}
-		return isRedWin | isBlackWin;
+		return isRedWin | isBlackWin | drawTurns > turnsTillDraw;
 	}
 	
     public void OnSendMove(byte result) {

@@ -104,4 +104,39 @@ public class GameTests {
 		Assert.True(TestScene.Shown("Gui_Game_Over_WinText"));
 		Assert.Equal("You Win", TestScene.Text("Gui_Game_Over_WinText"));
 	}
+	// The player's and the bot's regular pieces in a bot game.
+	static DefinedVars.SpotKind Piece(bool players) {
+		return (TestScene.Game.playerGameSide == DefinedVars.GameSide.Black) == players ? DefinedVars.SpotKind.BlackRegular : DefinedVars.SpotKind.RedRegular;
+	}
+
+	[Fact]
+	public void UnderBurnRulesTheBotsAnswerAfterATimedOutTurnBurnsNothing() {
+		TestScene.BotGame();
+		SC_GameLogic game = TestScene.Game;
+		game.rules = DefinedVars.CheckersRules.Burn;
+		TestScene.SetBoard(new Dictionary<string, DefinedVars.SpotKind> {
+			{ "21", Piece(true) }, { "32", Piece(false) }, { "70", Piece(false) }, { "56", Piece(true) } });
+		game.ActivateDraggableCheckers();
+
+		Assert.True(TestScene.RunUntil(() => game.gameMatrix[3, 2].spot == DefinedVars.SpotKind.Empty, 30));
+		Assert.True(TestScene.RunUntil(() => game.gameMatrix[7, 0].spot == DefinedVars.SpotKind.Empty && TestScene.Player.IsMyTurn, 10));
+
+		Assert.Equal(Piece(true), game.gameMatrix[5, 6].spot);
+	}
+
+	[Fact]
+	public void TimedOutPlainMoveAfterTheBotsCaptureDoesNotChain() {
+		TestScene.BotGame();
+		SC_GameLogic game = TestScene.Game;
+		TestScene.SetBoard(new Dictionary<string, DefinedVars.SpotKind> {
+			{ "01", Piece(true) }, { "30", Piece(true) }, { "23", Piece(false) }, { "52", Piece(false) } });
+		game.ActivateDraggableCheckers();
+		TestScene.Do("drag Checkers_01 Collider_12");
+		Assert.True(TestScene.RunUntil(() => game.gameMatrix[1, 2].spot == DefinedVars.SpotKind.Empty && TestScene.Player.IsMyTurn, 10));
+
+		Assert.True(TestScene.RunUntil(() => game.gameMatrix[3, 0].spot == DefinedVars.SpotKind.Empty, 30));
+
+		Assert.Equal(Piece(true), game.gameMatrix[4, 1].spot);
+		Assert.Equal(Piece(false), game.gameMatrix[5, 2].spot);
+	}
 }
