@@ -49,7 +49,7 @@ public partial class SC_MenuLogic : MonoBehaviour
         else
         {
             sc_GuiManager.currentUser.IsMyTurn = false;
-            sc_gameLogic.CurrentTurn = DefinedVars.GameSide.Red;
+            sc_gameLogic.CurrentTurn = DefinedVars.GameSide.Black;
             sc_GuiManager.unityObjects["SC_GameLogic"].GetComponent<SC_GameLogic>().playerGameSide = DefinedVars.GameSide.Red;
             sc_GuiManager.unityObjects["SC_GameLogic"].GetComponent<SC_GameLogic>().aiGameSide = DefinedVars.GameSide.Black;
 
@@ -223,7 +223,7 @@ public partial class SC_MenuLogic : MonoBehaviour
         Register(false);
         FirstCreditCard(false);
         CreditCard(false);
-        FirstCreditCard(false);
+        NewCreditCard(false);
         PlayInvitation(false);
         PlayRequests(false);
         InviteFriends(false);

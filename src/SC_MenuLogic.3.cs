@@ -31,7 +31,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		// shift every later entry down by one.
 		sc_AppWarpKit.sendPrivateUpdate (PlayRequestsFacebook[acceptChallengeSelected].FacebookID, DefinedVars.GetBytes(Json.Serialize(_privateUpdateDictionary)));
 		
-		sc_GuiManager.unityObjects["Txt_PlayRequests_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to , if he accepts, the match will begin automatically.";
+		sc_GuiManager.unityObjects["Txt_PlayRequests_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to " +(string)PlayRequestsFacebook[acceptChallengeSelected].UserName+", if he accepts, the match will begin automatically.";
 		StartCoroutine (PopUpMessage("Gui_PlayRequests_PopUpMessage", 3.0f));
 		
 		_PlayRequestsList.RemoveItem(acceptChallengeSelected, true /*callback*/, true /*forceRemoval*/);

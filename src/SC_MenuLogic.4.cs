@@ -176,6 +176,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		{
 			currentState = DefinedVars.MenuState.GameOver;
 			lastState = DefinedVars.MenuState.Lobby;
+			Loading(false);
 			GameOver(true);
 			DoubleTheBet(false);
 		}
@@ -454,7 +455,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Click");
 		currentState = DefinedVars.MenuState.CurrencyPick;
 		lastState = DefinedVars.MenuState.Login;
-		Real_Currency_Login(false);
+		Register(false);
 		Currency_Pick(true);
 	}
 

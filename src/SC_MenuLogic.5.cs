@@ -65,12 +65,14 @@ public partial class SC_MenuLogic : MonoBehaviour
                     }
                     else
                     {
-                        StartCoroutine(GetRoomRange());
+                        StopCoroutine("GetRoomRange");
+                        StartCoroutine("GetRoomRange");
                     }
                 }
                 else
                 {
-                    StartCoroutine(GetRoomRange());
+                    StopCoroutine("GetRoomRange");
+                    StartCoroutine("GetRoomRange");
                 }
             }
         }

@@ -26,8 +26,11 @@ public partial class SC_MenuLogic : MonoBehaviour
 			sc_GuiManager.unityObjects["Gui_Game_Over_LoseDrawText"].SetActive(true);
 			sc_GuiManager.unityObjects["Gui_Game_Over_LoseDrawText"].GetComponent<SpriteText>().Text = "Draw";
 			
-			addedMoney = true;
-            UpdateUserCurrency(sc_GuiManager.currentUser.RoomBet, SC_DataBaseKit.CurrencyAction.Addition);
+			if(!addedMoney)
+			{
+				addedMoney = true;
+				UpdateUserCurrency(sc_GuiManager.currentUser.RoomBet, SC_DataBaseKit.CurrencyAction.Addition);
+			}
 		}
 		else if(sc_GuiManager.currentUser.IsWon)
 		{
@@ -78,8 +81,11 @@ public partial class SC_MenuLogic : MonoBehaviour
 			sc_GuiManager.unityObjects["Gui_Game_Over_LoseDrawText"].SetActive(true);
 			sc_GuiManager.unityObjects["Gui_Game_Over_LoseDrawText"].GetComponent<SpriteText>().Text = "Draw";
 			
-			addedMoney = true;
-            UpdateUserCurrency(sc_GuiManager.currentUser.RoomBet, SC_DataBaseKit.CurrencyAction.Addition);
+			if(!addedMoney)
+			{
+				addedMoney = true;
+				UpdateUserCurrency(sc_GuiManager.currentUser.RoomBet, SC_DataBaseKit.CurrencyAction.Addition);
+			}
 		}
 		else if(sc_GuiManager.currentUser.IsWon)
 		{
@@ -590,7 +596,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
 		OpponentPic = w.texture;
 		
-		Debug.Log("OpponentPicture: " + OpponentPic != null);
+		Debug.Log("OpponentPicture: " + (OpponentPic != null));
 
 		sc_GuiManager.unityObjects["Gui_RedPic"].GetComponent<MeshRenderer>().material.mainTexture = OpponentPic;
 		
@@ -786,25 +792,24 @@ public partial class SC_MenuLogic : MonoBehaviour
 		{
             NewCCPrefab.SetActive(true);
 
+            // The list is rebuilt whole, so each card gets its row again, a known one too.
             scrolList.ClearList(true);
+            numCreditCards = 0;
 			IUIListObject obj;
 				
 			foreach(string s1 in _CreditCardDictionary.Keys)
 			{	
 				Debug.Log("Card:" + s1 + " " + _CreditCardDictionary[s1]);
 
-                if (!(realMoney_UserDetails.ContainsKey(s1)))
-                {
-					obj =  scrolList.CreateItem( NewCCPrefab );
-					numCreditCards++;
-					realMoney_UserDetails.Add(s1, _CreditCardDictionary[s1].ToString());
-					obj.gameObject.name = "CC"+(numCreditCards).ToString();
+				obj =  scrolList.CreateItem( NewCCPrefab );
+				numCreditCards++;
+				realMoney_UserDetails[s1] = _CreditCardDictionary[s1].ToString();
+				obj.gameObject.name = "CC"+(numCreditCards).ToString();
 				
-					obj.gameObject.transform.FindChild("CC_Number").GetComponent<SpriteText>().Text = realMoney_UserDetails[s1].ToString();
-					obj.gameObject.transform.FindChild("CC_RadioBth").gameObject.name = s1;
+				obj.gameObject.transform.FindChild("CC_Number").GetComponent<SpriteText>().Text = realMoney_UserDetails[s1].ToString();
+				obj.gameObject.transform.FindChild("CC_RadioBth").gameObject.name = s1;
 				
-					obj.gameObject.transform.FindChild(s1).gameObject.GetComponent<UIRadioBtn>().AddInputDelegate(Btn_Buttons_RealMoney_ChooseCC);
-				}
+				obj.gameObject.transform.FindChild(s1).gameObject.GetComponent<UIRadioBtn>().AddInputDelegate(Btn_Buttons_RealMoney_ChooseCC);
 
             }
 

@@ -84,6 +84,9 @@ public class MenuTests {
 		Assert.Equal("Draw", TestScene.Text("Gui_Game_Over_LoseDrawText"));
 		Assert.True(TestScene.Shown("Gui_Game_Over_LoseDrawText"));
 		Assert.Equal(100, TestScene.Player.VirtualCurrency);
+		TestScene.Find<SC_MenuLogic>("SC_MenuLogic").GameStoppedAI();
+		TestScene.Run(1);
+		Assert.Equal(100, TestScene.Player.VirtualCurrency);
 	}
 
 	[Fact]

@@ -58,6 +58,20 @@ public class TwoPlayerTests {
 	}
 
 	[Fact]
+	public void AfterAnUnansweredChallengeTheBotsDoubledBetReturnsToGameOver() {
+		TestScene.FacebookInLobby("1002", false);
+		TestScene.FacebookInLobby("1001");
+		TestScene.Manager<SC_DataBaseKit>().PushMail("1002", "1001", "1", "Checkers4Friends", "VirtualCurrency");
+		TestScene.Do("tap Input_Lobby_Friends", "tap Input_PlayRequests_Back", "wait 1", "tap Input_Lobby_Friends", "wait 0.5", "tap Input_PlayRequests_ScrollList/0/Input_PlayFriend", "tap Input_AcceptChallenge_Accept", "tap Input_Loading_Back",
+			"tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent", "wait 22", "tap Controller_Btn_Quit", "tap Input_Surrender_Accept");
+
+		TestScene.Do("tap Input_Game_Over_Double_The_Bet", "wait 8");
+
+		Assert.False(TestScene.Shown("Input_Loading"));
+		Assert.True(TestScene.Shown("Input_Game_Over_Rematch"));
+	}
+
+	[Fact]
 	public void ChallengeWithAStakeIsAcceptedAndBothPlayOneGame() {
 		TestScene.FacebookInLobby("1001", false);
 		using (SecondCopy bob = new SecondCopy("phone-b", "1002")) {
@@ -140,6 +154,8 @@ public class OnlineGameTests {
 			Assert.True(other.Until("Input_Draw_Accept", 10, "wait 1", "tap Input_Draw_Accept"));
 			Assert.True(TestScene.Live(() => TestScene.Shown("Gui_Game_Over_LoseDrawText") && TestScene.Player.VirtualCurrency == 100, 10));
 			Assert.Equal("Draw", TestScene.Text("Gui_Game_Over_LoseDrawText"));
+			TestScene.Find<SC_MenuLogic>("SC_MenuLogic").OnGameStopped("phone-b", TestScene.Player.RoomID);
+			Assert.False(TestScene.Live(() => TestScene.Player.VirtualCurrency != 100, 1));
 			Assert.True(other.Printed("[Gui_Game_Over_LoseDrawText] Draw", 10));
 			Assert.True(other.Printed("current currency: 100", 10));
 		}
@@ -201,6 +217,19 @@ public class OnlineGameTests {
 	}
 
 	[Fact]
+	public void SearchPastRoomsWithOtherStakesCreatesOneRoom() {
+		TestScene.GuestInLobby();
+		foreach (int bet in new[] { 5, 10 }) {
+			WarpPeer peer = WarpPeer.Connect("Peer" + bet);
+			peer.Client.CreateTurnRoom("Peer" + bet, "Peer" + bet, 2, new Dictionary<string, object> { { "RoomBet", bet } }, 600);
+			peer.Client.JoinRoom(((com.shephertz.app42.gaming.multiplayer.client.events.RoomEvent)peer.Last("onCreateRoomDone")[0]).getData().getId());
+		}
+		TestScene.Do("tap Input_Lobby_Play", "tap Input_GameMenu_RandomOpponent", "wait 8");
+
+		Assert.Single(TestScene.Log.ToString().Split('\n'), line => line.StartsWith("Room created,"));
+	}
+
+	[Fact]
 	public void TimedOutTurnIsPlayedAndSentToTheOther() {
 		using (SecondCopy other = Meet()) {
 			if (TestScene.Player.IsMyTurn) {
@@ -249,6 +278,10 @@ public class AccountTests {
 			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
 		Assert.True(TestScene.Shown("CC_List/CC1/card1"));
 		Assert.Equal("4111111111111111", TestScene.Find<UIScrollList>("CC_List").GetItem(0).transform.FindChild("CC_Number").GetComponent<SpriteText>().Text);
+		TestScene.Do("tap Btn_Buttons_RealMoney_AddCC", "tap Btn_Buttons_RealMoney_NewCC_CCNumber", "type 5500000000000004",
+			"tap Btn_Buttons_RealMoney_NewCC_CC_CVC", "type 456", "tap Btn_Buttons_RealMoney_NewCC_CCExp", "type 11/23",
+			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
+		Assert.Equal(2, TestScene.Find<UIScrollList>("CC_List").Count);
 
 		TestScene.Do("tap CC_List/CC1/card1", "tap Btn_Buttons_RealMoney_Amount", "type 20", "tap Btn_Buttons_RealMoney_CashIn", "wait 1");
 		Assert.Equal("Deposit Error", TestScene.Text("ErrorMessage"));
