@@ -166,6 +166,7 @@ public class SC_AddFriendLogic : MonoBehaviour
         // RoomId added here.
         if (SendUpdateAfterRoomCreation)
         {
+            SendUpdateAfterRoomCreation = false;
             privateUpdateDictionary.Add("RoomId", eventObj.getData().getId());
             sc_AppWarpKit.sendPrivateUpdate((string)privateUpdateDictionary["to"], DefinedVars.GetBytes(Json.Serialize(privateUpdateDictionary)));
         }
@@ -182,7 +183,7 @@ public class SC_AddFriendLogic : MonoBehaviour
         switch ((string)dict["update"])
         {
             case ("AcceptPlayInvitation"):
-                if (((string)dict["currencyState"]).Equals("currencyState.ToString()"))
+                if (((string)dict["currencyState"]).Equals(sc_GuiManager.currentUser.CurState.ToString()))
                 {
                     sc_GuiManager.unityObjects["Txt_PlayInvitation"].GetComponent<SpriteText>().Text = (string)dict["senderName"] + " just accepted your challenge!";
 
@@ -345,10 +346,10 @@ public class SC_AddFriendLogic : MonoBehaviour
             // Requests only get a row when the inviter is already in InstalledFacebook, so they
             // depend on the installed-friends graph having arrived first.
             int _index = FacebookFriendInfo.findInList(InstalledFacebook, _pm.inviterId);
-            // Every pulled mail is kept here, whether or not it gets a row.
-            _PulledMailList.Add(_pm);
+            // Only mail that gets a row is kept here, so the two lists share their indexes.
             if (_index >= 0)
             {
+                _PulledMailList.Add(_pm);
                 if (!_pm.havePulled)
                 {
                     // Only unread mail from installed friends is counted. Example: 3 mails, 2 from
@@ -409,6 +410,7 @@ public class SC_AddFriendLogic : MonoBehaviour
         if (InstalledFacebook.Count > 0)
         {
             InstalledFacebook.Clear();
+            _InstalledFriendsList.ClearList(true);
         }
 
         // Each entry must carry id, name, installed and picture.data.url. A missing key throws
@@ -439,6 +441,7 @@ public class SC_AddFriendLogic : MonoBehaviour
         if (InvitableFacebook.Count > 0)
         {
             InvitableFacebook.Clear();
+            _InvitableFriendsList.ClearList(true);
         }
 
         // Invitable rows are built over several frames; installed rows are built in a single call.

@@ -50,8 +50,14 @@ public class SC_OnInviteVisible_Package : MonoBehaviour {
     WWW w = new WWW(_Url);
     yield return w;
 
-    transform.FindChild("Gui_ProfilePic").gameObject.renderer.material.mainTexture = w.texture;
-    sc_MenuLogic.InvitableFacebook[int.Parse(this.name)].picture = w.texture;
+    // A failed download leaves the row as it is, to be tried again when it is next shown.
+    if (w.error != null)
+    {
+      yield break;
+    }
+    Texture2D picture = w.texture;
+    transform.FindChild("Gui_ProfilePic").gameObject.renderer.material.mainTexture = picture;
+    sc_MenuLogic.InvitableFacebook[int.Parse(this.name)].picture = picture;
     this.didDownload = true;
   }
 }
