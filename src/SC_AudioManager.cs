@@ -132,11 +132,12 @@ public class SC_AudioManager : MonoBehaviour {
 
     public void PlayBackgroundSound(string _SoundtoPlay)
     {
-        StartCoroutine(PlayPlayBackgroundSoundEnumerator(_SoundtoPlay));
+        StopCoroutine("PlayPlayBackgroundSoundEnumerator");
+        StartCoroutine("PlayPlayBackgroundSoundEnumerator", _SoundtoPlay);
     }
     /// <summary>
     /// Waits one clip length, then restarts itself while shouldRepeat is set. Clearing the flag
-    /// stops playback after the current clip.
+    /// stops playback after the current clip. It runs by name, so a new track stops the old one.
     /// </summary>
     public IEnumerator PlayPlayBackgroundSoundEnumerator(string _SoundtoPlay)
     {
@@ -147,7 +148,7 @@ public class SC_AudioManager : MonoBehaviour {
 
         if (shouldRepeat)
         {
-            StartCoroutine(PlayPlayBackgroundSoundEnumerator(_SoundtoPlay));
+            StartCoroutine("PlayPlayBackgroundSoundEnumerator", _SoundtoPlay);
         }
     }
 

@@ -143,7 +143,9 @@ public class SC_GuiManager : MonoBehaviour {
 		case "samsung GT-I9190":
 			prefabRef = "GalaxyMini4";
 			break;
+		// An unlisted model gets the Galaxy S3 layout, which the screen resize then fits.
 		default:
+			prefabRef = "GalaxyS3";
 			break;
 		}
 
@@ -175,8 +177,7 @@ public class SC_GuiManager : MonoBehaviour {
 				prefabRef = OverridePrefabRef.ToString();
 			}
 			// The layout loads from a Resources folder named after the layout, e.g.
-			// "GalaxyS3/GalaxyS3Game". On an unlisted model the name stays empty, so the path
-			// becomes "/Game".
+			// "GalaxyS3/GalaxyS3Game".
 			GameObject go = Instantiate ( Resources.Load ( prefabRef + "/" + prefabRef + "Game") ) as GameObject;
 			resize(go.name);
 		} else {

@@ -27,6 +27,22 @@ public class GuiTests {
 	}
 
 	[Fact]
+	public void RepeatingBackgroundMusicKeepsTheLastTrackRequested() {
+		TestScene.Reset();
+		SC_AudioManager audio = new GameObject("SC_Managers").AddComponent<SC_AudioManager>();
+		audio.shouldRepeat = true;
+		Engine.Frame(0.02f);
+
+		audio.PlayBackgroundSound("SE_Click");
+		Engine.Run(0.1f);
+		audio.PlayBackgroundSound("SE_Win");
+		Engine.Run(0.2f);
+
+		Assert.Equal("SE_Win", SC_AudioManager.backgroundAudioSource.clip.name);
+		Assert.True(SC_AudioManager.backgroundAudioSource.isPlaying);
+	}
+
+	[Fact]
 	public void KeyboardReportsTheTypedTextWhenDone() {
 		TestScene.Reset();
 		SC_GuiManager gui = new GameObject("SC_Managers").AddComponent<SC_GuiManager>();
