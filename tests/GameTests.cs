@@ -94,16 +94,14 @@ public class GameTests {
 	[Fact]
 	public void BotWithoutAMoveLosesAfterThePlayersTimedOutMove() {
 		TestScene.BotGame();
-		bool black = TestScene.Game.playerGameSide == DefinedVars.GameSide.Black;
-		TestScene.SetBoard(new Dictionary<string, DefinedVars.SpotKind> {
-			{ "43", black ? DefinedVars.SpotKind.BlackRegular : DefinedVars.SpotKind.RedRegular },
-			{ "01", black ? DefinedVars.SpotKind.RedRegular : DefinedVars.SpotKind.BlackRegular } });
+		TestScene.SetBoard(new Dictionary<string, DefinedVars.SpotKind> { { "43", Piece(true) }, { "01", Piece(false) } });
 
 		TestScene.Run(25);
 
 		Assert.True(TestScene.Shown("Gui_Game_Over_WinText"));
 		Assert.Equal("You Win", TestScene.Text("Gui_Game_Over_WinText"));
 	}
+
 	// The player's and the bot's regular pieces in a bot game.
 	static DefinedVars.SpotKind Piece(bool players) {
 		return (TestScene.Game.playerGameSide == DefinedVars.GameSide.Black) == players ? DefinedVars.SpotKind.BlackRegular : DefinedVars.SpotKind.RedRegular;

@@ -256,6 +256,13 @@ public class OnlineGameTests {
 
 public class AccountTests {
 
+	// Fills the new-card form opened by the button and submits it.
+	static void AddCard(string button, string number, string cvc, string expiry) {
+		TestScene.Do("tap " + button, "tap Btn_Buttons_RealMoney_NewCC_CCNumber", "type " + number,
+			"tap Btn_Buttons_RealMoney_NewCC_CC_CVC", "type " + cvc, "tap Btn_Buttons_RealMoney_NewCC_CCExp", "type " + expiry,
+			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
+	}
+
 	[Fact]
 	public void RealCurrencyRegisterLoginCardAndRefusedDeposit() {
 		TestScene.Start();
@@ -273,14 +280,11 @@ public class AccountTests {
 		Assert.True(TestScene.Shown("Input_Lobby_Play"));
 		Assert.Equal("0$", TestScene.Text("Gui_Lobby_MoneyTxt"));
 
-		TestScene.Do("tap Input_Lobby_InApp", "tap Btn_Buttons_RealMoney_AddCC_First", "tap Btn_Buttons_RealMoney_NewCC_CCNumber", "type 4111111111111111",
-			"tap Btn_Buttons_RealMoney_NewCC_CC_CVC", "type 123", "tap Btn_Buttons_RealMoney_NewCC_CCExp", "type 12/24",
-			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
+		TestScene.Do("tap Input_Lobby_InApp");
+		AddCard("Btn_Buttons_RealMoney_AddCC_First", "4111111111111111", "123", "12/24");
 		Assert.True(TestScene.Shown("CC_List/CC1/card1"));
 		Assert.Equal("4111111111111111", TestScene.Find<UIScrollList>("CC_List").GetItem(0).transform.FindChild("CC_Number").GetComponent<SpriteText>().Text);
-		TestScene.Do("tap Btn_Buttons_RealMoney_AddCC", "tap Btn_Buttons_RealMoney_NewCC_CCNumber", "type 5500000000000004",
-			"tap Btn_Buttons_RealMoney_NewCC_CC_CVC", "type 456", "tap Btn_Buttons_RealMoney_NewCC_CCExp", "type 11/23",
-			"tap Btn_Buttons_RealMoney_NewCC_FullName", "type Ann Smith", "tap Btn_Buttons_RealMoney_SubmitCC", "wait 1");
+		AddCard("Btn_Buttons_RealMoney_AddCC", "5500000000000004", "456", "11/23");
 		Assert.Equal(2, TestScene.Find<UIScrollList>("CC_List").Count);
 
 		TestScene.Do("tap CC_List/CC1/card1", "tap Btn_Buttons_RealMoney_Amount", "type 20", "tap Btn_Buttons_RealMoney_CashIn", "wait 1");
