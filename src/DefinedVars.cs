@@ -1,16 +1,15 @@
 using System.Text;
 
 /// <summary>
-/// The game's constants, enums and helpers. The online game has one mode; its readers name it
-/// Normal, Multiplayer, MultiPlayer, Pvp, OnlinePlayer or Player, so all of them are that value.
-/// AI is the game against the bot.
+/// The game's constants, enums and helpers. In GameMode, Multiplayer is the online game and AI the
+/// game against the bot.
 /// </summary>
 public static class DefinedVars {
 	public const int BoardSize = 8;
 
 	public enum SpotKind { Empty, Blocked, BlackRegular, BlackKing, RedRegular, RedKing };
 	public enum GameSide { Black, Red };
-	public enum GameMode { AI, Normal, Multiplayer = Normal, MultiPlayer = Normal, Pvp = Normal, OnlinePlayer = Normal, Player = Normal };
+	public enum GameMode { AI, Multiplayer };
 	public enum CheckersRules { Official, Burn };
 	public enum MenuState { Default, Login, EmailLoggin, Register, CurrencyPick, Lobby, Loading, Game, GameMenu, GameOver, Rematch, DoubleTheBet,
 		FriendsLounge, InviteFriends, PlayRequests, InApp, Credits, NotEnoughMoney, CreditCard, FirstCreditCard, NewCreditCard };
@@ -20,8 +19,6 @@ public static class DefinedVars {
 	public enum UserConnection { Default, Guest, Facebook };
 	public enum UserState { Nothing, Host, Client };
 	public enum CurrencyState { VirtualCurrency, RealCurrency };
-	// SUCCESS is the game server's success code.
-	public enum ResultCodes { SUCCESS = 0 };
 	// Each name other than NONE is a layout folder under Resources (see SC_GuiManager.Init).
 	public enum PlatformGenerations { NONE, GalaxyS1, GalaxyS2, GalaxyS3, GalaxyS4, GalaxyMini2, GalaxyMini3, GalaxyMini4 };
 

@@ -140,7 +140,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
     public void onConnectToAppWarp(ConnectEvent eventObj)
     {
-        if (eventObj.getResult() == com.shephertz.app42.gaming.multiplayer.client.WarpResponseResultCode.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onConnectToAppWarp Success : " + eventObj.getResult());
             // Guests never join the lobby, so for them no presence data reaches the play-requests
@@ -213,7 +213,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
     public void onJoinLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == com.shephertz.app42.gaming.multiplayer.client.WarpResponseResultCode.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onJoinLobbyDone Success: " + eventObj.getResult());
             // Lobby steps are chained: connect, then join, then subscribe. Each step starts only
@@ -228,7 +228,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
     public void onLeaveLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == com.shephertz.app42.gaming.multiplayer.client.WarpResponseResultCode.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onLeaveLobbyDone Success: " + eventObj.getResult());
             // Unsubscribe is sent only after the lobby has actually been left.
@@ -242,7 +242,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
     public void onSubscribeLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == com.shephertz.app42.gaming.multiplayer.client.WarpResponseResultCode.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("OnSubscribeLobbyDone Success: " + eventObj.getResult());
         }
@@ -254,7 +254,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
     public void onGetLiveLobbyInfoDone(LiveRoomInfoEvent eventObj)
     {
-        if (eventObj.getResult() == com.shephertz.app42.gaming.multiplayer.client.WarpResponseResultCode.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onGetLiveLobbyInfo Success: " + eventObj.getResult() +
                         ", Lobby Users: " + eventObj.getJoinedUsers().Length);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using com.shephertz.app42.gaming.multiplayer.client;
 using com.shephertz.app42.gaming.multiplayer.client.events;
 using System.Collections.Generic;
 using System.Linq;
@@ -1654,7 +1655,7 @@ public class SC_GameLogic : MonoBehaviour {
 			if(IsChained){
 				turnSkipped();
 			}else{
-				if(gameMode == DefinedVars.GameMode.Pvp){
+				if(gameMode == DefinedVars.GameMode.Multiplayer){
 					sc_AppWarpKit.sendMove(MiniJSON.Json.Serialize(turnToSend));	
 				} else if(gameMode == DefinedVars.GameMode.AI){
 					StartCoroutine(AITurn());
@@ -1663,7 +1664,7 @@ public class SC_GameLogic : MonoBehaviour {
 				turnToSend.Clear();
 			}
 		}else{
-			if(gameMode == DefinedVars.GameMode.Pvp){
+			if(gameMode == DefinedVars.GameMode.Multiplayer){
 				sc_AppWarpKit.sendMove("NoMove");
 			} else if(gameMode == DefinedVars.GameMode.AI){
 				StartCoroutine(AITurn());
@@ -1691,7 +1692,7 @@ public class SC_GameLogic : MonoBehaviour {
 		}
 		
 		int[] moves = null;
-		if(gameMode == DefinedVars.GameMode.Pvp){
+		if(gameMode == DefinedVars.GameMode.Multiplayer){
 			
 			moves = new int[]{DefinedVars.BoardSize-1-_fromI,DefinedVars.BoardSize-1-_fromJ,DefinedVars.BoardSize-1-_toI,DefinedVars.BoardSize-1-_toJ};
 		}else if(gameMode == DefinedVars.GameMode.AI){
@@ -2235,7 +2236,7 @@ public class SC_GameLogic : MonoBehaviour {
 	}
 	
     public void OnSendMove(byte result) {
-		if(result == (byte)0) {
+		if(result == WarpResponseResultCode.SUCCESS) {
 			Debug.Log("Move Sent " + result);
 		} else {
 			Debug.Log("could not send move " + result);

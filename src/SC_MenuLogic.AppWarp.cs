@@ -16,7 +16,7 @@ public partial class SC_MenuLogic : MonoBehaviour
     public void OnLeaveFromRoom(RoomEvent eventObj)
     {
         Debug.Log("OnLeaveFromRoom " + eventObj.getResult());
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("user has left the room");
             sc_GuiManager.currentUser.NumberPlayersInRoom = 0;
@@ -35,7 +35,7 @@ public partial class SC_MenuLogic : MonoBehaviour
             // User isn't connected or isn't searching, Do nothing
             return;
         }
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             if (eventObj.getJoinedUsers() == null)
             {
@@ -101,7 +101,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
     public void onJoinLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onJoinLobbyDone Success: " + eventObj.getResult());
             // now we need to subscribe to lobby - this subscribes us to listen to any updates that are send to all lobby users
@@ -116,7 +116,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
     public void onLeaveLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onLeaveLobbyDone Success: " + eventObj.getResult());
             // now we need to unsubscribe from the lobby - this stops listening to updates that are send to all lobby users
@@ -130,7 +130,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
     public void onSubscribeLobbyDone(LobbyEvent eventObj)
     {
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("OnSubscribeLobbyDone Success: " + eventObj.getResult());
         }
@@ -142,7 +142,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 
     public void onGetLiveLobbyInfoDone(LiveRoomInfoEvent eventObj)
     {
-        if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("onGetLiveLobbyInfo Success: " + eventObj.getResult() + ", Lobby Users: " + eventObj.getJoinedUsers().Length);
             StartCoroutine(LobbyUsersList(eventObj.getJoinedUsers()));
@@ -233,7 +233,7 @@ public partial class SC_MenuLogic : MonoBehaviour
         }
         else
         {
-            if (eventObj.getResult() == (int)DefinedVars.ResultCodes.SUCCESS)
+            if (eventObj.getResult() == WarpResponseResultCode.SUCCESS)
             {
                 if (eventObj.getRoomsData().Length > 0)
                 {
@@ -624,7 +624,7 @@ public partial class SC_MenuLogic : MonoBehaviour
     public void OnStartGameDone(byte result)
     {
         Debug.Log("OnStartGameDone : " + result);
-        if (result == (int)DefinedVars.ResultCodes.SUCCESS)
+        if (result == WarpResponseResultCode.SUCCESS)
         {
             Debug.Log("Game Started");
         }
@@ -637,7 +637,7 @@ public partial class SC_MenuLogic : MonoBehaviour
         Debug.Log("App42Opponent: " + sc_GuiManager.currentUser.OpponentApp42Name);
         sc_GuiManager.currentUser.Opponent = "Guest";
         sc_GuiManager.currentUser.NumberPlayersInRoom = 2;
-        sc_gameLogic.gameMode = DefinedVars.GameMode.Normal;
+        sc_gameLogic.gameMode = DefinedVars.GameMode.Multiplayer;
         sc_GuiManager.currentUser.GameStarted = true;
         currentState = DefinedVars.MenuState.Game;
         lastState = DefinedVars.MenuState.Lobby;

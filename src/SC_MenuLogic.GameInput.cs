@@ -3,6 +3,7 @@ using MiniJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using com.shephertz.app42.gaming.multiplayer.client;
 using com.shephertz.app42.gaming.multiplayer.client.events;
 using com.shephertz.app42.paas.sdk.csharp.user;
 
@@ -113,7 +114,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 			GameOver(false);
 			Loading(true);
 			
-			if(sc_gameLogic.gameMode == DefinedVars.GameMode.Player)
+			if(sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
 			{
 				sc_AppWarpKit.sendPrivateUpdate(sc_GuiManager.currentUser.OpponentApp42Name, DefinedVars.GetBytes("{\"update\":\"Rematch\"}"));
 				waitingForRematchResponce = true;
@@ -153,7 +154,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 			GameOver(false);
 			Loading(true);
 			
-			if(sc_gameLogic.gameMode == DefinedVars.GameMode.Player)
+			if(sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
 			{
 				sc_AppWarpKit.sendPrivateUpdate(sc_GuiManager.currentUser.OpponentApp42Name, DefinedVars.GetBytes("{\"update\":\"DoubleTheBet\"}"));
 				waitingForDoubleTheBetResponce = true;
@@ -313,7 +314,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 	public void Input_DrawConfirm_Accept()
 	{
 		Debug.Log("Input_DrawConfirm_Accept " );
-		if(sc_gameLogic.gameMode == DefinedVars.GameMode.Player)
+		if(sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
 		{
 			if(!sc_GuiManager.unityObjects["Gui_Draw"].activeSelf)
 			{
@@ -373,7 +374,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 	{
 		Debug.Log("Input_Surrender_Accept " );
 		
-		if(sc_gameLogic.gameMode == DefinedVars.GameMode.Player)
+		if(sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
 			sc_AppWarpKit.sendPrivateUpdate(sc_GuiManager.currentUser.OpponentApp42Name, DefinedVars.GetBytes("{\"update\":\"Surrender\"}"));
 		else
 		if(sc_gameLogic.gameMode == DefinedVars.GameMode.AI)
@@ -678,7 +679,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		Debug.Log("onConnectToAppWarp "  + eventObj.getResult());
 		sc_GuiManager.currentUser.NumberPlayersInRoom = 0;
 		
-		if(eventObj.getResult() == 0)
+		if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
 		{
 			setRoomProperties();
 			Debug.Log("onConnectDone : " + eventObj.getResult());
@@ -701,7 +702,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2.0f);
 		
-		if(reconnectTriesCount < 2)
+		if(reconnectTriesCount < connectTries)
 		{
 			sc_AppWarpKit.connectToAppWarp(sc_GuiManager.currentUser.UserName);
 			reconnectTriesCount++;
@@ -722,7 +723,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		sc_GuiManager.currentUser.IsConnectedToAppWarp = false;
 		sc_GuiManager.currentUser.IsRoomCreated = false;
 		sc_GuiManager.currentUser.IsConnectedToRoom = false;
-		if(eventObj.getResult() == 0)
+		if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
 			Debug.Log("onDisconnectDone : SUCCESS");
 	}
 		
@@ -757,7 +758,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 	public void onSubscribeToRoom(RoomEvent eventObj)
 	{
 		Debug.Log("onSubscribeToRoom " + eventObj.getResult());
-		if(eventObj.getResult() == 0)
+		if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
 		{
 			Debug.Log("onSubscribeRoomDone : " + eventObj.getResult());
 			if(sc_GuiManager.currentUser.CurrentUserState != DefinedVars.UserState.Host)
@@ -767,14 +768,14 @@ public partial class SC_MenuLogic : MonoBehaviour
 	public void onUnSubscribeToRoom(RoomEvent eventObj)
 	{
 		Debug.Log("onUnSubscribeToRoom " + eventObj.getResult());
-		if(eventObj.getResult() == 0)
+		if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
 			Debug.Log("onUnSubscribeRoomDone success");
 	}
 	
 	public void OnJoinToRoom(RoomEvent eventObj)
 	{
 		Debug.Log("OnJoinToRoom " + eventObj.getResult());
-		if(eventObj.getResult() == 0)
+		if(eventObj.getResult() == WarpResponseResultCode.SUCCESS)
 		{
 			sc_GuiManager.currentUser.IsConnectedToRoom = true;
 			Debug.Log("onJoinRoomDone success: " + eventObj.getResult() + ", room ID: " + eventObj.getData().getId());

@@ -411,7 +411,7 @@ public partial class SC_MenuLogic : MonoBehaviour
             waitingForDrawResponce = false;
             waitingForRematchResponce = false;
 
-            if (sc_gameLogic.gameMode == DefinedVars.GameMode.OnlinePlayer)
+            if (sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
             {
                 Debug.Log("Players in room: " + sc_GuiManager.currentUser.NumberPlayersInRoom);
                 // Fewer than two players means the opponent has left. Rematch and double-the-bet

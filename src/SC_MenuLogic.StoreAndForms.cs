@@ -166,7 +166,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
         this.sc_GuiManager.unityObjects["Input_Real_Currency_Login_Password_Text"].GetComponent<SpriteText>().Password = true;
         return;
       case DefinedVars.KeyboardState.Chat:
-        if (this.sc_gameLogic.gameMode == DefinedVars.GameMode.MultiPlayer)
+        if (this.sc_gameLogic.gameMode == DefinedVars.GameMode.Multiplayer)
         {
           this.sc_AppWarpKit.sendChat(_Msg);
         }
