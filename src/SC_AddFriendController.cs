@@ -45,16 +45,16 @@ public class SC_AddFriendController : MonoBehaviour {
     {
         Debug.Log("sc_AddFriendLogic");
         
-        ((UIButton)sc_GuiManager.unityObjects["Input_FriendsLounge_Back"].GetComponent<UIButton>()).AddInputDelegate(Input_FriendsLounge_Back);
-        ((UIButton)sc_GuiManager.unityObjects["Input_FriendsLounge_InviteFriends"].GetComponent<UIButton>()).AddInputDelegate(Input_FriendsLounge_InviteFriends);
+        sc_GuiManager.unityObjects["Input_FriendsLounge_Back"].GetComponent<UIButton>().AddInputDelegate(Input_FriendsLounge_Back);
+        sc_GuiManager.unityObjects["Input_FriendsLounge_InviteFriends"].GetComponent<UIButton>().AddInputDelegate(Input_FriendsLounge_InviteFriends);
 
-        ((UIButton)sc_GuiManager.unityObjects["Input_InviteFriends_Back"].GetComponent<UIButton>()).AddInputDelegate(Input_InviteFriends_Back);
-        ((UIButton)sc_GuiManager.unityObjects["Input_InviteFriends_FriendsLounge"].GetComponent<UIButton>()).AddInputDelegate(Input_InviteFriends_FriendsLounge);
+        sc_GuiManager.unityObjects["Input_InviteFriends_Back"].GetComponent<UIButton>().AddInputDelegate(Input_InviteFriends_Back);
+        sc_GuiManager.unityObjects["Input_InviteFriends_FriendsLounge"].GetComponent<UIButton>().AddInputDelegate(Input_InviteFriends_FriendsLounge);
         
-        ((UIButton)sc_GuiManager.unityObjects["Input_PlayRequests_Back"].GetComponent<UIButton>()).AddInputDelegate(Input_PlayRequests_Back);
+        sc_GuiManager.unityObjects["Input_PlayRequests_Back"].GetComponent<UIButton>().AddInputDelegate(Input_PlayRequests_Back);
 
-        ((UIButton)sc_GuiManager.unityObjects["Input_PlayInvitaion_Play"].GetComponent<UIButton>()).AddInputDelegate(Input_PlayInvitation_Play);
-        ((UIButton)sc_GuiManager.unityObjects["Input_PlayInvitaion_Ignore"].GetComponent<UIButton>()).AddInputDelegate(Input_PlayInvitation_Ignore);
+        sc_GuiManager.unityObjects["Input_PlayInvitaion_Play"].GetComponent<UIButton>().AddInputDelegate(Input_PlayInvitation_Play);
+        sc_GuiManager.unityObjects["Input_PlayInvitaion_Ignore"].GetComponent<UIButton>().AddInputDelegate(Input_PlayInvitation_Ignore);
     }
 
 

@@ -359,7 +359,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
                 FacebookFriendInfo _fi = InstalledFacebook[_index];
                 PlayRequestsFacebook.Add(_fi);
-                IUIListObject obj = (IUIListObject)_PlayRequestsList.CreateItem(_PlayRequestsItemContainer);
+                IUIListObject obj = _PlayRequestsList.CreateItem(_PlayRequestsItemContainer);
                 // The row's name is its index as text. Input_PlayRequests_DeleteMailLogic
                 // renumbers names after a removal so they keep matching positions.
                 obj.gameObject.name = (_PlayRequestsList.Count - 1).ToString();
@@ -368,10 +368,10 @@ public class SC_AddFriendLogic : MonoBehaviour
                 obj.gameObject.transform.FindChild("UserNamePrefab").GetComponent<SpriteText>().Text = _fi.UserName;
 
                 //////Play Button
-                ((UIButton)obj.gameObject.transform.FindChild("PlayButtonPrefab").GetComponent<UIButton>()).AddInputDelegate(new EZInputDelegate(sc_AddFriendController.Input_PlayRequests_Play));
+                obj.gameObject.transform.FindChild("PlayButtonPrefab").GetComponent<UIButton>().AddInputDelegate(sc_AddFriendController.Input_PlayRequests_Play);
 
                 //////Decline Button
-                ((UIButton)obj.gameObject.transform.FindChild("DeleteMailPrefab").GetComponent<UIButton>()).AddInputDelegate(new EZInputDelegate(sc_AddFriendController.Input_PlayRequests_DeleteMail));
+                obj.gameObject.transform.FindChild("DeleteMailPrefab").GetComponent<UIButton>().AddInputDelegate(sc_AddFriendController.Input_PlayRequests_DeleteMail);
             }
             else
             {
@@ -421,14 +421,14 @@ public class SC_AddFriendLogic : MonoBehaviour
             var _picData = _picDict["data"] as Dictionary<string, object>;
             FacebookFriendInfo fi = new FacebookFriendInfo((string)d["id"], (string)d["name"], (string)_picData["url"], (bool)d["installed"]);
             InstalledFacebook.Add(fi);
-            IUIListObject obj = (IUIListObject)_InstalledFriendsList.CreateItem(_InstalledFriendsItemContainer);
+            IUIListObject obj = _InstalledFriendsList.CreateItem(_InstalledFriendsItemContainer);
             obj.gameObject.name = (_InstalledFriendsList.Count - 1).ToString();
 
             //////User Name
             obj.gameObject.transform.FindChild("UserNamePrefab").GetComponent<SpriteText>().Text = fi.UserName;
 
             //////Play Button
-            ((UIButton)obj.gameObject.transform.FindChild("PlayButtonPrefab").GetComponent<UIButton>()).AddInputDelegate(new EZInputDelegate(sc_AddFriendController.Input_FriendsLounge_PlayFriend));
+            obj.gameObject.transform.FindChild("PlayButtonPrefab").GetComponent<UIButton>().AddInputDelegate(sc_AddFriendController.Input_FriendsLounge_PlayFriend);
 
         }
         Debug.Log("InstalledFacebookID List size: " + InstalledFacebook.Count);
@@ -457,14 +457,14 @@ public class SC_AddFriendLogic : MonoBehaviour
             var _picData = _picDict["data"] as Dictionary<string, object>;
             FacebookFriendInfo fi = new FacebookFriendInfo((string)d["id"], (string)d["name"], (string)_picData["url"], false);
             InvitableFacebook.Add(fi);
-            IUIListObject obj = (IUIListObject)_InvitableFriendsList.CreateItem(_InvitableFriendsItemContainer);
+            IUIListObject obj = _InvitableFriendsList.CreateItem(_InvitableFriendsItemContainer);
             obj.gameObject.name = (_InvitableFriendsList.Count - 1).ToString();
 
             //////User Name
             obj.gameObject.transform.FindChild("UserNamePrefab").GetComponent<SpriteText>().Text = fi.UserName;
 
             //////Invite Button
-            ((UIButton)obj.gameObject.transform.FindChild("InviteButtonPrefab").GetComponent<UIButton>()).AddInputDelegate(new EZInputDelegate(sc_AddFriendController.Input_InviteFriends_Invite));
+            obj.gameObject.transform.FindChild("InviteButtonPrefab").GetComponent<UIButton>().AddInputDelegate(sc_AddFriendController.Input_InviteFriends_Invite);
 
             yield return null;
         }

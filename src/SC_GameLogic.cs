@@ -131,7 +131,7 @@ public class SC_GameLogic : MonoBehaviour {
 			for(int j = 0; j < 8; j++){
 				if(i != SC_CheckerLogic.i || j != SC_CheckerLogic.j){
 					if(sc_GuiManager.unityObjects.ContainsKey("Checkers_"+i+j)){
-						((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = false;
+						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
 					}
 				}
 			}
@@ -141,13 +141,13 @@ public class SC_GameLogic : MonoBehaviour {
 	// Called by SC_Checkers.cs When A checkers is touched
 	public void CheckersLogic(int _I, int _J){
 		Debug.Log("CheckersLogic:"+_I+_J);
-		if(!SC_CheckerLogic.isFocus && ((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J].GetComponent<UIButton>()).IsDraggable){
+		if(!SC_CheckerLogic.isFocus && sc_GuiManager.unityObjects["Checkers_"+_I+_J].GetComponent<UIButton>().IsDraggable){
 			SC_CheckerLogic.i = _I;
 			SC_CheckerLogic.j = _J;
 			SC_CheckerLogic.isFocus = true;
 			DisableDraggable();
 			
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(gameMatrix[_I,_J].spot+"Glow");
+			sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(gameMatrix[_I,_J].spot+"Glow");
 			
 			ShowPressAbleSpots(_I,_J);
 		}
@@ -164,9 +164,9 @@ public class SC_GameLogic : MonoBehaviour {
 		eaten++;
 		sc_GuiManager.unityObjects["Checkers_Eaten_"+eaten].SetActive(true);
 		if(playerGameSide == DefinedVars.GameSide.Black){
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_Eaten_"+eaten].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedRegular.ToString());
+			sc_GuiManager.unityObjects["Checkers_Eaten_"+eaten].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedRegular.ToString());
 		}else{
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_Eaten_"+eaten].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackRegular.ToString());
+			sc_GuiManager.unityObjects["Checkers_Eaten_"+eaten].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackRegular.ToString());
 		}
 	}
 	
@@ -277,11 +277,11 @@ public class SC_GameLogic : MonoBehaviour {
 				switch(gameMatrix[i,j].spot){
 				case DefinedVars.SpotKind.BlackKing:
 					sc_GuiManager.unityObjects["Checkers_"+i+j].SetActive(true);
-					((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
+					sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
 					break;
 				case DefinedVars.SpotKind.BlackRegular:
 					sc_GuiManager.unityObjects["Checkers_"+i+j].SetActive(true);
-					((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackRegular.ToString());
+					sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackRegular.ToString());
 					break;
 				case DefinedVars.SpotKind.Blocked:
 					break;
@@ -289,11 +289,11 @@ public class SC_GameLogic : MonoBehaviour {
 					break;
 				case DefinedVars.SpotKind.RedKing:
 					sc_GuiManager.unityObjects["Checkers_"+i+j].SetActive(true);
-					((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
+					sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
 					break;
 				case DefinedVars.SpotKind.RedRegular:
 					sc_GuiManager.unityObjects["Checkers_"+i+j].SetActive(true);
-					((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedRegular.ToString());
+					sc_GuiManager.unityObjects["Checkers_"+i+j+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedRegular.ToString());
 					break;
 				}
 			}
@@ -1005,7 +1005,7 @@ public class SC_GameLogic : MonoBehaviour {
 	//helping function used in highlighting the movable spot
 	private void ActivatePressableSpot(int i, int j, string animationName){
 		sc_GuiManager.unityObjects["Glow_"+i+j].renderer.enabled = true;
-		((AutoSpriteBase)sc_GuiManager.unityObjects["Glow_"+i+j].GetComponent<PackedSprite>()).PlayAnim(animationName);
+		sc_GuiManager.unityObjects["Glow_"+i+j].GetComponent<PackedSprite>().PlayAnim(animationName);
 		sc_GuiManager.unityObjects["Collider_"+i+j].SetActive(true);
 	}
 	
@@ -1083,7 +1083,7 @@ public class SC_GameLogic : MonoBehaviour {
 		
 		if(gameMatrix[_I,_J].spot != DefinedVars.SpotKind.Empty){
 			
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(gameMatrix[_I,_J].spot.ToString());
+			sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(gameMatrix[_I,_J].spot.ToString());
 		}
 		
 		
@@ -1206,7 +1206,7 @@ public class SC_GameLogic : MonoBehaviour {
 		bool hasPossibleJumps = false;
 		if(IsChained){
 			Debug.Log("IsChained:"+LastI+" "+LastJ);
-			((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+LastI+LastJ].GetComponent<UIButton>()).IsDraggable = true;
+			sc_GuiManager.unityObjects["Checkers_"+LastI+LastJ].GetComponent<UIButton>().IsDraggable = true;
 			ActivateGlow(LastI,LastJ);
 			return;
 		}
@@ -1215,7 +1215,7 @@ public class SC_GameLogic : MonoBehaviour {
 			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				bool isActive = CanJump(i,j);
 				if(isActive){
-					((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = isActive;
+					sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = isActive;
 					Debug.Log("Jump:"+i+" "+j);
 					toBurn = true;
 					toBurnI = i;
@@ -1233,7 +1233,7 @@ public class SC_GameLogic : MonoBehaviour {
 					switch(gameMatrix[i,j].spot){
 					case DefinedVars.SpotKind.BlackKing:
 						isActive = CanMove(i,j);
-						((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable |= isActive;
+						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable |= isActive;
 						
 						if(isActive){
 							Debug.Log("Move:"+i+" "+j);
@@ -1242,7 +1242,7 @@ public class SC_GameLogic : MonoBehaviour {
 						break;
 					case DefinedVars.SpotKind.BlackRegular:
 						isActive = CanMove(i,j);
-						((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable |= isActive;
+						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable |= isActive;
 						
 						if(isActive){
 							Debug.Log("Move:"+i+" "+j);
@@ -1255,7 +1255,7 @@ public class SC_GameLogic : MonoBehaviour {
 						break;
 					case DefinedVars.SpotKind.RedKing:
 						isActive = CanMove(i,j);
-						((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable |= isActive;
+						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable |= isActive;
 						
 						if(isActive){
 							Debug.Log("Move:"+i+" "+j);
@@ -1264,7 +1264,7 @@ public class SC_GameLogic : MonoBehaviour {
 						break;
 					case DefinedVars.SpotKind.RedRegular:
 						isActive = CanMove(i,j);
-						((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable |= isActive;
+						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable |= isActive;
 
 						if(isActive){
 							Debug.Log("Move:"+i+" "+j);
@@ -1286,16 +1286,16 @@ public class SC_GameLogic : MonoBehaviour {
 			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				switch(gameMatrix[i,j].spot){
 				case DefinedVars.SpotKind.BlackKing:
-					((AutoSpriteControlBase) sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = false;
+					sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
 					break;
 				case DefinedVars.SpotKind.BlackRegular:
-					((AutoSpriteControlBase) sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = false;
+					sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
 					break;
 				case DefinedVars.SpotKind.RedKing:
-					((AutoSpriteControlBase) sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = false;
+					sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
 					break;
 				case DefinedVars.SpotKind.RedRegular:
-					((AutoSpriteControlBase) sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>()).IsDraggable = false;
+					sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
 					break;
 				case DefinedVars.SpotKind.Blocked:
 					break;
@@ -1625,8 +1625,8 @@ public class SC_GameLogic : MonoBehaviour {
 	private void turnSkipped(){
 		DeActivateDraggableCheckers();
 		Move move;
-		if(SC_CheckerLogic.i != -1 && SC_CheckerLogic.j != -1 && ((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+SC_CheckerLogic.i+SC_CheckerLogic.j].GetComponent<UIButton>()).IsDragging){
-			((AutoSpriteControlBase)sc_GuiManager.unityObjects["Checkers_"+SC_CheckerLogic.i+SC_CheckerLogic.j].GetComponent<UIButton>()).CancelDrag();	
+		if(SC_CheckerLogic.i != -1 && SC_CheckerLogic.j != -1 && sc_GuiManager.unityObjects["Checkers_"+SC_CheckerLogic.i+SC_CheckerLogic.j].GetComponent<UIButton>().IsDragging){
+			sc_GuiManager.unityObjects["Checkers_"+SC_CheckerLogic.i+SC_CheckerLogic.j].GetComponent<UIButton>().CancelDrag();	
 		}
 		
 		move = findRandomMove();
@@ -1645,7 +1645,7 @@ public class SC_GameLogic : MonoBehaviour {
 			
 			sc_GuiManager.unityObjects["Checkers_"+move.FromI+move.FromJ].SetActive(false);
 			sc_GuiManager.unityObjects["Checkers_"+move.ToI+move.ToJ].SetActive(true);
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+move.ToI+move.ToJ+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(gameMatrix[move.ToI,move.ToJ].spot.ToString());
+			sc_GuiManager.unityObjects["Checkers_"+move.ToI+move.ToJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(gameMatrix[move.ToI,move.ToJ].spot.ToString());
 			
 			CheckChained(move.ToI,move.ToJ);
 			CheckIfKing(move.ToI,move.ToJ);
@@ -1776,7 +1776,7 @@ public class SC_GameLogic : MonoBehaviour {
 			sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ].SetActive(false);
 			sc_GuiManager.unityObjects["Checkers_"+toI+toJ].SetActive(true);
 			string _animationName = "Checkers_"+fromI+fromJ+"_Tex";
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(((SpriteBase)sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>()).CurAnimIndex);	
+			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>().CurAnimIndex);	
 
 			CheckIfOpponentKing((int)toI,(int)toJ);
 		}
@@ -1914,7 +1914,7 @@ public class SC_GameLogic : MonoBehaviour {
 			sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ].SetActive(false);//resets original checker
 			sc_GuiManager.unityObjects["Checkers_"+toI+toJ].SetActive(true);//indicates new checker's location
 			string _animationName = "Checkers_"+fromI+fromJ+"_Tex";
-			((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(((SpriteBase)sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>()).CurAnimIndex);	
+			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>().CurAnimIndex);	
 			//animates the new checker
 			CheckIfOpponentKingAI((int)toI,(int)toJ);//check if opponent checker reached the last row
 		}
@@ -2073,11 +2073,11 @@ public class SC_GameLogic : MonoBehaviour {
 			if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.RedKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
 			}else if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.BlackKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
 			}
 		}
 	}
@@ -2088,11 +2088,11 @@ public class SC_GameLogic : MonoBehaviour {
 			if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular || gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedKing ){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.RedKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
 			}else if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular || gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackKing ){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.BlackKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
 			}
 		}
 	}
@@ -2103,12 +2103,12 @@ public class SC_GameLogic : MonoBehaviour {
 			if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.RedKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
 				IsChained = false;
 			}else if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.BlackKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
 				IsChained = false;
 			}
 		}
@@ -2118,12 +2118,12 @@ public class SC_GameLogic : MonoBehaviour {
 			if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.RedKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.RedKing.ToString());
 				IsChained = false;
 			}else if(gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular){
 				drawTurns = 0;
 				gameMatrix[_I,_J].spot = DefinedVars.SpotKind.BlackKing;
-				((AutoSpriteBase)sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>()).PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
+				sc_GuiManager.unityObjects["Checkers_"+_I+_J+"_Tex"].GetComponent<PackedSprite>().PlayAnim(DefinedVars.SpotKind.BlackKing.ToString());
 				IsChained = false;
 			}
 		}

@@ -305,7 +305,7 @@ public partial class SC_MenuLogic : MonoBehaviour
     {
         Debug.Log("OnUpdatePeersReceived");
         Debug.Log("sc_GuiManager.currentUser.UserName: " + sc_GuiManager.currentUser.UserName);
-        string jsonString = DefinedVars.GetString((byte[])eventObj.getUpdate());
+        string jsonString = DefinedVars.GetString(eventObj.getUpdate());
         Dictionary<string, object> _Json = MiniJSON.Json.Deserialize(jsonString) as Dictionary<string, object>;
 
         Debug.Log("UserName: " + (string)_Json["UserName"]);

@@ -31,7 +31,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		// shift every later entry down by one.
 		sc_AppWarpKit.sendPrivateUpdate (PlayRequestsFacebook[acceptChallengeSelected].FacebookID, DefinedVars.GetBytes(Json.Serialize(_privateUpdateDictionary)));
 		
-		sc_GuiManager.unityObjects["Txt_PlayRequests_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to " +(string)PlayRequestsFacebook[acceptChallengeSelected].UserName+", if he accepts, the match will begin automatically.";
+		sc_GuiManager.unityObjects["Txt_PlayRequests_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to " +PlayRequestsFacebook[acceptChallengeSelected].UserName+", if he accepts, the match will begin automatically.";
 		StartCoroutine (PopUpMessage("Gui_PlayRequests_PopUpMessage", 3.0f));
 		
 		_PlayRequestsList.RemoveItem(acceptChallengeSelected, true /*callback*/, true /*forceRemoval*/);
@@ -72,9 +72,9 @@ public partial class SC_MenuLogic : MonoBehaviour
 	{
 		Debug.Log("Input_Challenge_Send");
 		sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Click");
-		sc_GuiManager.unityObjects["Txt_FriendsLounge_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to " +(string)InstalledFacebook[challengeSelected].UserName+", if he accepts, You will be informed.";
+		sc_GuiManager.unityObjects["Txt_FriendsLounge_PopUpMessage"].GetComponent<SpriteText>().Text = "A notice has been sent to " +InstalledFacebook[challengeSelected].UserName+", if he accepts, You will be informed.";
 		StartCoroutine (PopUpMessage("Gui_FriendsLounge_PopUpMessage", 4.0f));
-		sc_DataBaseKit.PushMail (sc_GuiManager.currentUser.FacebookId, (string)InstalledFacebook [challengeSelected].FacebookID, sc_GuiManager.currentUser.RoomBet.ToString(), "Checkers4Friends",  sc_GuiManager.currentUser.CurState.ToString());
+		sc_DataBaseKit.PushMail (sc_GuiManager.currentUser.FacebookId, InstalledFacebook [challengeSelected].FacebookID, sc_GuiManager.currentUser.RoomBet.ToString(), "Checkers4Friends",  sc_GuiManager.currentUser.CurState.ToString());
 		Challenge (false);
 	}
 	

@@ -806,7 +806,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 				realMoney_UserDetails[s1] = _CreditCardDictionary[s1].ToString();
 				obj.gameObject.name = "CC"+(numCreditCards).ToString();
 				
-				obj.gameObject.transform.FindChild("CC_Number").GetComponent<SpriteText>().Text = realMoney_UserDetails[s1].ToString();
+				obj.gameObject.transform.FindChild("CC_Number").GetComponent<SpriteText>().Text = realMoney_UserDetails[s1];
 				obj.gameObject.transform.FindChild("CC_RadioBth").gameObject.name = s1;
 				
 				obj.gameObject.transform.FindChild(s1).gameObject.GetComponent<UIRadioBtn>().AddInputDelegate(Btn_Buttons_RealMoney_ChooseCC);

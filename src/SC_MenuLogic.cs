@@ -391,11 +391,11 @@ public partial class SC_MenuLogic : MonoBehaviour {
         // All three textures come from the same Gui_GuestPic material, so at start they are the
         // same object. Update relies on that equality to tell that no Facebook picture has been
         // downloaded yet.
-        userFacebookTexture = ((Renderer)sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>()).material.mainTexture as Texture2D;
+        userFacebookTexture = sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>().material.mainTexture as Texture2D;
 		
-		OpponentPic = ((Renderer)sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>()).material.mainTexture as Texture2D;
+		OpponentPic = sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>().material.mainTexture as Texture2D;
 		
-        userGuestTexture = ((Renderer)sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>()).material.mainTexture as Texture2D;
+        userGuestTexture = sc_GuiManager.unityObjects["Gui_GuestPic"].GetComponent<MeshRenderer>().material.mainTexture as Texture2D;
 
         // The default is written only when the key is absent, so a saved mute choice survives
         // restarts.
@@ -442,10 +442,10 @@ public partial class SC_MenuLogic : MonoBehaviour {
 		}
 		
 		//if the user is playing with a facebook user - allways update the GUI with his picture
-		if(sc_GuiManager.userConnection == DefinedVars.UserConnection.Facebook && sc_GuiManager.currentUser.GameStarted && picCount > maxPicCount && ((Renderer)sc_GuiManager.unityObjects["Gui_BlackPic"].GetComponent<MeshRenderer>()).material.mainTexture != userFacebookTexture) {
+		if(sc_GuiManager.userConnection == DefinedVars.UserConnection.Facebook && sc_GuiManager.currentUser.GameStarted && picCount > maxPicCount && sc_GuiManager.unityObjects["Gui_BlackPic"].GetComponent<MeshRenderer>().material.mainTexture != userFacebookTexture) {
 			picCount = 0;
 			sc_GuiManager.unityObjects["View_PlayerTurnBox_Name"].GetComponent<SpriteText>().Text = sc_GuiManager.currentUser.FacebookName;
-			((Renderer)sc_GuiManager.unityObjects["Gui_BlackPic"].GetComponent<MeshRenderer>()).material.mainTexture = userFacebookTexture;
+			sc_GuiManager.unityObjects["Gui_BlackPic"].GetComponent<MeshRenderer>().material.mainTexture = userFacebookTexture;
 		}
 		
 		//if the time for searching a opponent has reached it's zlimit stop searching

@@ -16,7 +16,7 @@ public class WarpPeer : DispatchProxy {
 
 	public static WarpPeer Connect(string name) {
 		WarpListener listener = DispatchProxy.Create<WarpListener, WarpPeer>();
-		WarpPeer peer = (WarpPeer)(object)listener;
+		WarpPeer peer = (WarpPeer)listener;
 		peer.Client = new WarpClient();
 		peer.Client.AddListener(listener);
 		peer.Client.Connect(name);
