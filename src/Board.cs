@@ -599,11 +599,11 @@ public class Board {
 	/// <summary>
 	/// True if a regular piece at (_I, _J) can capture toward higher i. The opposing colour must be
 	/// adjacent on the diagonal with an Empty square just beyond. Either colour of regular piece is
-	/// handled. Kings and other spots return false. Bounds use a literal 8, not BoardSize.
+	/// handled. Kings and other spots return false.
 	/// </summary>
 	private bool RegularCanJump(int _I, int _J) {
 		//Bottom-right
-		if (_I + 2 < 8 && _J + 2 < 8) { 
+		if (_I + 2 < DefinedVars.BoardSize && _J + 2 < DefinedVars.BoardSize) { 
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.BlackRegular) {
 				if (this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.RedRegular ) {
 					if (this.gameMatrix[_I + 2, _J + 2].spot == DefinedVars.SpotKind.Empty) {
@@ -612,7 +612,7 @@ public class Board {
 				}
 			}
 		}
-		if (_I + 2 < 8 && _J + 2 < 8) {
+		if (_I + 2 < DefinedVars.BoardSize && _J + 2 < DefinedVars.BoardSize) {
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.RedRegular) {
 				if (this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.BlackRegular ) {
 					if (this.gameMatrix[_I + 2, _J + 2].spot == DefinedVars.SpotKind.Empty) {
@@ -623,7 +623,7 @@ public class Board {
 		}
 		
 		//Top-right
-		if ( _I + 2 < 8 && _J - 2 >= 0 ) {
+		if ( _I + 2 < DefinedVars.BoardSize && _J - 2 >= 0 ) {
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.BlackRegular) {
 				if (this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.RedRegular ) {
 					if (this.gameMatrix[_I + 2, _J - 2].spot == DefinedVars.SpotKind.Empty) {
@@ -632,7 +632,7 @@ public class Board {
 				}
 			}
 		}
-		if ( _I + 2 < 8 && _J - 2 >= 0 ) {
+		if ( _I + 2 < DefinedVars.BoardSize && _J - 2 >= 0 ) {
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.RedRegular) {
 				if (this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.BlackRegular ) {
 					if (this.gameMatrix[_I + 2, _J - 2].spot == DefinedVars.SpotKind.Empty) {
@@ -650,7 +650,7 @@ public class Board {
 	/// </summary>
 	private bool RegularCanJumpAI(int _I, int _J) {
 		//Bottom-left
-		if (_I - 2 >= 0 && _J + 2 < 8) { 
+		if (_I - 2 >= 0 && _J + 2 < DefinedVars.BoardSize) { 
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.BlackRegular) {
 				if (this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.RedKing || this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.RedRegular ) {
 					if (this.gameMatrix[_I - 2, _J + 2].spot == DefinedVars.SpotKind.Empty) {
@@ -659,7 +659,7 @@ public class Board {
 				}
 			}
 		}
-		if (_I - 2 >= 0 && _J + 2 < 8) {
+		if (_I - 2 >= 0 && _J + 2 < DefinedVars.BoardSize) {
 			if (this.gameMatrix[_I , _J].spot == DefinedVars.SpotKind.RedRegular) {
 				if (this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.BlackKing || this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.BlackRegular ) {
 					if (this.gameMatrix[_I - 2, _J + 2].spot == DefinedVars.SpotKind.Empty) {
@@ -846,13 +846,13 @@ public class Board {
 	/// </summary>
 	private bool RegularCanMove(int _I, int _J) {
 		//Bottom-right
-		if ( _I + 1 < 8 && _J + 1 < 8 ) {
+		if ( _I + 1 < DefinedVars.BoardSize && _J + 1 < DefinedVars.BoardSize ) {
 			if (this.gameMatrix[ _I + 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
 				return true;
 			}
 		}
 		//Top-right
-		if (_I + 1 < 8 && _J - 1 >= 0 ) {
+		if (_I + 1 < DefinedVars.BoardSize && _J - 1 >= 0 ) {
 			if (this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.Empty) {
 				return true;
 			}
@@ -866,7 +866,7 @@ public class Board {
 	/// </summary>
 	private bool RegularCanMoveAI(int _I, int _J) {
 		//Bottom-left
-		if ( _I - 1 >= 0 && _J + 1 < 8 ) {
+		if ( _I - 1 >= 0 && _J + 1 < DefinedVars.BoardSize ) {
 			if (this.gameMatrix[ _I - 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
 				return true;
 			}
@@ -923,7 +923,7 @@ public class Board {
 		// The landing square and the piece's kind are tested before the middle square is read. For
 		// example, a black piece at (2,1) with red at (3,2) and (4,3) Empty gives a move to (4,3)
 		// eating (3,2).
-		if (_I + 2 < 8 && _J + 2 < 8 &&
+		if (_I + 2 < DefinedVars.BoardSize && _J + 2 < DefinedVars.BoardSize &&
 		    this.gameMatrix[_I + 2, _J + 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackRegular) {
 			if (this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.RedRegular || this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.RedKing) {
@@ -931,7 +931,7 @@ public class Board {
 			}
 		}
 		
-		if (_I + 2 < 8 && _J + 2 < 8 &&
+		if (_I + 2 < DefinedVars.BoardSize && _J + 2 < DefinedVars.BoardSize &&
 		    this.gameMatrix[_I + 2, _J + 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedRegular) {
 			if (this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.BlackRegular || this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.BlackKing) {
@@ -940,14 +940,14 @@ public class Board {
 		}
 		
 		/* Second part of neighbour verification. Top-right diagonal */
-		if (_I + 2 < 8 && _J - 2 >= 0 &&
+		if (_I + 2 < DefinedVars.BoardSize && _J - 2 >= 0 &&
 		    this.gameMatrix[_I + 2, _J - 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackRegular) {
 			if (this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.RedRegular || this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.RedKing) {
                 jumps.Add(new Move(_I, _J, _I + 2, _J - 2, _I + 1, _J - 1, true, false));
 			}
 		}
-		if (_I + 2 < 8 && _J - 2 >= 0 &&
+		if (_I + 2 < DefinedVars.BoardSize && _J - 2 >= 0 &&
 		    this.gameMatrix[_I + 2, _J - 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedRegular) {
 			if (this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.BlackRegular || this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.BlackKing) {
@@ -992,7 +992,7 @@ public class Board {
 	private List<Move> GetJumpsRegularAI(int _I, int _J) {
 		List<Move> jumps = new List<Move>();
 		
-		if (_I - 2 >= 0 && _J + 2 < 8 &&
+		if (_I - 2 >= 0 && _J + 2 < DefinedVars.BoardSize &&
 		    this.gameMatrix[_I - 2, _J + 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.BlackRegular) {
 			if (this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.RedRegular || this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.RedKing) {
@@ -1000,7 +1000,7 @@ public class Board {
 			}
 		}
 		
-		if (_I - 2 >= 0 && _J + 2 < 8 &&
+		if (_I - 2 >= 0 && _J + 2 < DefinedVars.BoardSize &&
 		    this.gameMatrix[_I - 2, _J + 2].spot == DefinedVars.SpotKind.Empty &&
 		    this.gameMatrix[_I, _J].spot == DefinedVars.SpotKind.RedRegular) {
 			if (this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.BlackRegular || this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.BlackKing) {
@@ -1201,11 +1201,11 @@ public class Board {
 		
 		List<Move> moves = new List<Move>();
 		
-		if (_I + 1 < 8 && _J + 1 < 8 && this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
+		if (_I + 1 < DefinedVars.BoardSize && _J + 1 < DefinedVars.BoardSize && this.gameMatrix[_I + 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
             moves.Add(new Move(_I, _J, _I + 1, _J + 1, -1, -1, false, false));
 		}
 		
-		if (_I + 1 < 8 && _J - 1 >= 0 && this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.Empty) {
+		if (_I + 1 < DefinedVars.BoardSize && _J - 1 >= 0 && this.gameMatrix[_I + 1, _J - 1].spot == DefinedVars.SpotKind.Empty) {
             moves.Add(new Move(_I, _J, _I + 1, _J - 1, -1, -1, false, false));
 		}
 		
@@ -1224,7 +1224,7 @@ public class Board {
 		
 		List<Move> moves = new List<Move>();
 
-		if (_I - 1 >= 0 && _J + 1 < 8 && this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
+		if (_I - 1 >= 0 && _J + 1 < DefinedVars.BoardSize && this.gameMatrix[_I - 1, _J + 1].spot == DefinedVars.SpotKind.Empty) {
 			moves.Add(new Move(_I,_J,_I - 1, _J + 1, -1, -1,false, false));
 		}
 		

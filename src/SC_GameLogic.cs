@@ -97,8 +97,8 @@ public class SC_GameLogic : MonoBehaviour {
 	
 	
 	public void ResetGui(){
-		for(int i = 0; i < 8; i++){
-			for(int j = 0; j < 8; j++){
+		for(int i = 0; i < DefinedVars.BoardSize; i++){
+			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				if(sc_GuiManager.unityObjects.ContainsKey("Glow_Square_"+i+j)){
 					sc_GuiManager.unityObjects["Glow_Square_"+i+j].renderer.enabled = false;
 				}
@@ -127,8 +127,8 @@ public class SC_GameLogic : MonoBehaviour {
 	//Pre: The Active Checkers are located at I,J
 	//Post: All active checkers not located at I,J are considered to be not draggable
 	public void DisableDraggable(){
-		for(int i = 0; i < 8; i++){
-			for(int j = 0; j < 8; j++){
+		for(int i = 0; i < DefinedVars.BoardSize; i++){
+			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				if(i != SC_CheckerLogic.i || j != SC_CheckerLogic.j){
 					if(sc_GuiManager.unityObjects.ContainsKey("Checkers_"+i+j)){
 						sc_GuiManager.unityObjects["Checkers_"+i+j].GetComponent<UIButton>().IsDraggable = false;
@@ -351,28 +351,28 @@ public class SC_GameLogic : MonoBehaviour {
 	
 	
 	private bool RegularCanJump(int _I, int _J){
-		if(_I+2 < 8 && _J+2 < 8 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J+2 < DefinedVars.BoardSize && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.RedKing || gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.RedRegular){
 				if(gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty){
 					return true;
 				}
 			}
 		}
-		if(_I+2 < 8 && _J+2 < 8 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J+2 < DefinedVars.BoardSize && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.BlackKing || gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.BlackRegular){
 				if(gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty){
 					return true;
 				}
 			}	
 		}
-		if(_I+2 < 8 && _J-2 >= 0 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J-2 >= 0 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.RedKing || gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.RedRegular){
 				if(gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty){
 					return true;
 				}
 			}
 		}
-		if(_I+2 < 8 && _J-2 >= 0 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J-2 >= 0 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.BlackKing || gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.BlackRegular){
 				if(gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty){
 					return true;
@@ -383,14 +383,14 @@ public class SC_GameLogic : MonoBehaviour {
 	}
 	
 	private bool RegularCanJumpAI(int _I, int _J){
-		if(_I-2 >= 0 && _J+2 < 8 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I-2 >= 0 && _J+2 < DefinedVars.BoardSize && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.RedKing || gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.RedRegular){
 				if(gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty){
 					return true;
 				}
 			}
 		}
-		if(_I-2 >= 0 && _J+2 < 8 && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I-2 >= 0 && _J+2 < DefinedVars.BoardSize && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.BlackKing || gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.BlackRegular){
 				if(gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty){
 					return true;
@@ -595,10 +595,10 @@ public class SC_GameLogic : MonoBehaviour {
 	
 	//given i and j, verifies if regular checker can move forward, then returns true, else false
 	private bool RegularCanMove(int _I, int _J){
-		if( _I+1 < 8 && _J+1 < 8 && gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.Empty){
+		if( _I+1 < DefinedVars.BoardSize && _J+1 < DefinedVars.BoardSize && gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.Empty){
 			return true;
 		}
-		if( _I+1 < 8 && _J-1 >= 0 && gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.Empty){
+		if( _I+1 < DefinedVars.BoardSize && _J-1 >= 0 && gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.Empty){
 			return true;
 		}
 		return false;
@@ -607,7 +607,7 @@ public class SC_GameLogic : MonoBehaviour {
 	//given i and j, verifies if regular checker can move forward, then returns true, else false * AI based
 	private bool RegularCanMoveAI(int _I, int _J){
 		
-		if( _I-1 >= 0 && _J+1 < 8 && gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.Empty){
+		if( _I-1 >= 0 && _J+1 < DefinedVars.BoardSize && gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.Empty){
 			return true;
 		}
 		if( _I-1 >= 0 && _J-1 >= 0 && gameMatrix[_I-1,_J-1].spot == DefinedVars.SpotKind.Empty){
@@ -680,25 +680,25 @@ public class SC_GameLogic : MonoBehaviour {
 	//given i and j, finds all available jumps and returns them as a List
 	private List<MoveTo> GetJumpsRegular(int _I, int _J){
 		List<MoveTo> jumps = new List<MoveTo>();
-		if(_I+2 < 8 && _J+2 < 8 && gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J+2 < DefinedVars.BoardSize && gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.RedRegular || gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.RedKing){
 				jumps.Add(new MoveTo(_I+2,_J+2));
 			}
 		}
 		
-		if(_I+2 < 8 && _J+2 < 8 && gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J+2 < DefinedVars.BoardSize && gameMatrix[_I+2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.BlackRegular || gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.BlackKing){
 				jumps.Add(new MoveTo(_I+2,_J+2));
 			}	
 		}
 		
-		if(_I+2 < 8 && _J-2 >= 0 && gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J-2 >= 0 && gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.RedRegular || gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.RedKing){
 				jumps.Add(new MoveTo(_I+2,_J-2));
 			}
 		}
 		
-		if(_I+2 < 8 && _J-2 >= 0 && gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I+2 < DefinedVars.BoardSize && _J-2 >= 0 && gameMatrix[_I+2,_J-2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.BlackRegular || gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.BlackKing){
 				jumps.Add(new MoveTo(_I+2,_J-2));
 			}	
@@ -710,13 +710,13 @@ public class SC_GameLogic : MonoBehaviour {
 	//given i and j, finds all available jumps and returns them as a List * AI based
 	private List<MoveTo> GetJumpsRegularAI(int _I, int _J){
 		List<MoveTo> jumps = new List<MoveTo>();
-		if(_I-2 >=0 && _J+2 < 8 && gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
+		if(_I-2 >=0 && _J+2 < DefinedVars.BoardSize && gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.BlackRegular ){
 			if(gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.RedRegular || gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.RedKing){
 				jumps.Add(new MoveTo(_I-2,_J+2));
 			}
 		}
 		
-		if(_I-2 >=0 && _J+2 < 8 && gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
+		if(_I-2 >=0 && _J+2 < DefinedVars.BoardSize && gameMatrix[_I-2,_J+2].spot == DefinedVars.SpotKind.Empty && gameMatrix[_I,_J].spot == DefinedVars.SpotKind.RedRegular ){
 			if(gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.BlackRegular || gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.BlackKing){
 				jumps.Add(new MoveTo(_I-2,_J+2));
 			}	
@@ -915,10 +915,10 @@ public class SC_GameLogic : MonoBehaviour {
 	private List<MoveTo> GetMovesRegular(int _I, int _J){
 		List<MoveTo> moves = new List<MoveTo>();
 		
-		if( _I+1 < 8 && _J+1 < 8 && gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.Empty){
+		if( _I+1 < DefinedVars.BoardSize && _J+1 < DefinedVars.BoardSize && gameMatrix[_I+1,_J+1].spot == DefinedVars.SpotKind.Empty){
 			moves.Add(new MoveTo(_I+1,_J+1));
 		}
-		if( _I+1 < 8 && _J-1 >= 0 && gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.Empty){
+		if( _I+1 < DefinedVars.BoardSize && _J-1 >= 0 && gameMatrix[_I+1,_J-1].spot == DefinedVars.SpotKind.Empty){
 			moves.Add(new MoveTo(_I+1,_J-1));
 		}
 
@@ -929,7 +929,7 @@ public class SC_GameLogic : MonoBehaviour {
 	private List<MoveTo> GetMovesRegularAI(int _I, int _J){
 		List<MoveTo> moves = new List<MoveTo>();
 		
-		if( _I-1 >= 0 && _J+1 < 8 && gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.Empty){
+		if( _I-1 >= 0 && _J+1 < DefinedVars.BoardSize && gameMatrix[_I-1,_J+1].spot == DefinedVars.SpotKind.Empty){
 			moves.Add(new MoveTo(_I-1,_J+1));
 		}
 		if( _I-1 >= 0 && _J-1 >= 0 && gameMatrix[_I-1,_J-1].spot == DefinedVars.SpotKind.Empty){
@@ -1088,8 +1088,8 @@ public class SC_GameLogic : MonoBehaviour {
 		
 		
 
-		for(int i = 0; i < 8; i++){
-			for(int j = 0; j < 8; j++){
+		for(int i = 0; i < DefinedVars.BoardSize; i++){
+			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				if(sc_GuiManager.unityObjects.ContainsKey("Collider_"+i+j)){
 					sc_GuiManager.unityObjects["Collider_"+i+j].SetActive(false);
 				}
@@ -1107,8 +1107,8 @@ public class SC_GameLogic : MonoBehaviour {
 	
 	//used in hiding and showing glowing squares
 	private void DeactivateAllGlows(){
-		for(int i = 0; i< 8; i++){
-			for(int j = 0; j < 8; j++){
+		for(int i = 0; i< DefinedVars.BoardSize; i++){
+			for(int j = 0; j < DefinedVars.BoardSize; j++){
 				if((i+j)%2 == 1){
 					sc_GuiManager.unityObjects["Glow_Square_"+i+j].renderer.enabled = false;
 				}

@@ -125,8 +125,8 @@ static class TestScene {
 	public static void SetBoard(Dictionary<string, DefinedVars.SpotKind> pieces) {
 		SC_GameLogic game = Game;
 		game.EmptyBoard();
-		for (int i = 0; i < 8; i++)
-			for (int j = 0; j < 8; j++) {
+		for (int i = 0; i < DefinedVars.BoardSize; i++)
+			for (int j = 0; j < DefinedVars.BoardSize; j++) {
 				if ((i + j) % 2 == 0) continue;
 				DefinedVars.SpotKind spot;
 				bool has = pieces.TryGetValue("" + i + j, out spot);
