@@ -115,7 +115,7 @@ public class Board {
 
 	/// <summary>
 	/// Counts regular pieces plus kings of the side's colour. The colour is worked out from
-	/// playerGameSide. If that is neither Black nor Red, the result is 0.
+	/// playerGameSide.
 	/// </summary>
 	public int GetNumCheckers(Side side) {
 		int n = 0;
@@ -1463,8 +1463,7 @@ public class Board {
 			this.LastJAI = move.ToJ;
 		}
 		
-		// The spot is copied to the destination before the source is emptied. The reverse order
-		// would move Empty instead of the piece.
+		// The spot is copied to the destination before the source is emptied.
 		this.gameMatrix[move.ToI, move.ToJ].spot = this.gameMatrix[move.FromI, move.FromJ].spot;
 		this.gameMatrix[move.FromI, move.FromJ].spot = DefinedVars.SpotKind.Empty;
 		

@@ -1,7 +1,4 @@
 using UnityEngine;
 
-/// <summary>
-/// Has no members, so an instance holds no state.
-/// </summary>
 class Comperator {
 }

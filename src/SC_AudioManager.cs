@@ -95,8 +95,6 @@ public class SC_AudioManager : MonoBehaviour {
 
     public void InstantiateMenuBankSound()
     {
-        // Add throws on a duplicate key. This only works because the bank was recreated just
-        // before.
         soundBank.Add("SE_Click", Resources.Load("Sounds/SE_Click") as AudioClip);
         soundBank.Add("SE_Win", Resources.Load("Sounds/SE_Win") as AudioClip);
         soundBank.Add("SE_Move", Resources.Load("Sounds/SE_Move") as AudioClip);

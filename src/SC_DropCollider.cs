@@ -58,25 +58,24 @@ public class SC_DropCollider : MonoBehaviour
             sc_GuiManager.unityObjects[this.gameObject.name].SetActive(false);
 
             // The source square comes from the static SC_CheckerLogic.i/j. They must still hold
-            // the selected square here; lines 54, 64-138 and 162 read them too.
+            // the selected square here; the code below reads them too.
             sc_GameLogic.HideFocus(SC_CheckerLogic.i, SC_CheckerLogic.j);
 
-            // The object name must be "Checkers_" followed by a row digit and a column digit.
-            // Index 9 is the row and index 10 the column: "Checkers_25" gives m = 2, k = 5.
-            int m = int.Parse(this.gameObject.name[9].ToString());
-            int k = int.Parse(this.gameObject.name[10].ToString());
+            // The object name is "Collider_" followed by a row digit and a column digit.
+            // Index 9 is the row and index 10 the column: "Collider_25" gives toI = 2, toJ = 5.
+            int toI = int.Parse(this.gameObject.name[9].ToString());
+            int toJ = int.Parse(this.gameObject.name[10].ToString());
 
-            // Copy before clearing. If the two lines were swapped, the piece kind would be lost
-            // and the target would also read Empty.
-            sc_GameLogic.gameMatrix[m, k].spot = sc_GameLogic.gameMatrix[SC_CheckerLogic.i, SC_CheckerLogic.j].spot;
+            // Copy the piece to the target, then clear the source.
+            sc_GameLogic.gameMatrix[toI, toJ].spot = sc_GameLogic.gameMatrix[SC_CheckerLogic.i, SC_CheckerLogic.j].spot;
             sc_GameLogic.gameMatrix[SC_CheckerLogic.i, SC_CheckerLogic.j].spot = DefinedVars.SpotKind.Empty;
 
             // The target sprite plays an animation named after the SpotKind value, so every
             // SpotKind name needs a matching animation.
-            sc_GuiManager.unityObjects["Checkers_" + m.ToString() + k.ToString() + "_Tex"].GetComponent<PackedSprite>().
-                                                            PlayAnim(sc_GameLogic.gameMatrix[m, k].spot.ToString());
+            sc_GuiManager.unityObjects["Checkers_" + toI.ToString() + toJ.ToString() + "_Tex"].GetComponent<PackedSprite>().
+                                                            PlayAnim(sc_GameLogic.gameMatrix[toI, toJ].spot.ToString());
 
-            Debug.Log(SC_CheckerLogic.i.ToString() + " " + SC_CheckerLogic.j.ToString() + " " + m + " " + k);
+            Debug.Log(SC_CheckerLogic.i.ToString() + " " + SC_CheckerLogic.j.ToString() + " " + toI + " " + toJ);
 
             // Reset before the scan, so a plain one-step move reports no jump.
             sc_GameLogic.IsLastMoveJump = false;
@@ -84,13 +83,12 @@ public class SC_DropCollider : MonoBehaviour
             // One branch per diagonal direction. The scan covers every square from the one next to
             // the source up to the target inclusive, so a long king jump over several squares is
             // handled as well. Example: (2,1) to (4,3) checks (3,2) and (4,3). The target already
-            // holds the moved piece, so it is never removed. If m equals i or k equals j, no
-            // branch matches and nothing is captured.
-            if (m > SC_CheckerLogic.i && k > SC_CheckerLogic.j)
+            // holds the moved piece, so it is never removed.
+            if (toI > SC_CheckerLogic.i && toJ > SC_CheckerLogic.j)
             {
 
                 for (int p = SC_CheckerLogic.i + 1, q = SC_CheckerLogic.j + 1; 
-                     p <= m && q <= k;
+                     p <= toI && q <= toJ;
                      p++, q++)
                 {
                     // A square is captured only if it holds a piece of the side opposite to
@@ -109,11 +107,11 @@ public class SC_DropCollider : MonoBehaviour
                 }
             }
             else
-                if (m > SC_CheckerLogic.i && k < SC_CheckerLogic.j)
+                if (toI > SC_CheckerLogic.i && toJ < SC_CheckerLogic.j)
                 {
 
                     for (int p = SC_CheckerLogic.i + 1, q = SC_CheckerLogic.j - 1;
-                         p <= m && q >= k;
+                         p <= toI && q >= toJ;
                          p++, q--)
                     {
                         if ((sc_GameLogic.playerGameSide == DefinedVars.GameSide.Red &&
@@ -130,10 +128,10 @@ public class SC_DropCollider : MonoBehaviour
                     }
                 }
                 else
-                    if (m < SC_CheckerLogic.i && k > SC_CheckerLogic.j)
+                    if (toI < SC_CheckerLogic.i && toJ > SC_CheckerLogic.j)
                     {
                         for (int p = SC_CheckerLogic.i - 1, q = SC_CheckerLogic.j + 1;
-                            p >= m && q <= k;
+                            p >= toI && q <= toJ;
                             p--, q++)
                         {
                             if ((sc_GameLogic.playerGameSide == DefinedVars.GameSide.Red &&
@@ -149,10 +147,10 @@ public class SC_DropCollider : MonoBehaviour
                         }
                     }
                     else
-                        if (m < SC_CheckerLogic.i && k < SC_CheckerLogic.j)
+                        if (toI < SC_CheckerLogic.i && toJ < SC_CheckerLogic.j)
                         {
                             for (int p = SC_CheckerLogic.i - 1, q = SC_CheckerLogic.j - 1;
-                                p >= m && q >= k;
+                                p >= toI && q >= toJ;
                                 p--, q--)
                             {
                                 if ((sc_GameLogic.playerGameSide == DefinedVars.GameSide.Red &&
@@ -183,7 +181,7 @@ public class SC_DropCollider : MonoBehaviour
             }
 
             // Dragging is switched off before the burn, chain and turn steps. It is switched back
-            // on at line 181 only when the same piece must keep jumping.
+            // on below only when the same piece must keep jumping.
             sc_GameLogic.DeActivateDraggableCheckers();
 
             // Burn removal needs both the pending flag and Burn rules. It runs after this move's
@@ -195,16 +193,15 @@ public class SC_DropCollider : MonoBehaviour
             
             // SC_CheckerLogic.i/j still hold the source square here, so the recorded move is
             // source to target.
-            sc_GameLogic.SaveLastMove(SC_CheckerLogic.i, SC_CheckerLogic.j, m, k);
+            sc_GameLogic.SaveLastMove(SC_CheckerLogic.i, SC_CheckerLogic.j, toI, toJ);
 
-            // The chain check runs before crowning at (m, k), so it sees the piece as it was
+            // The chain check runs before crowning at (toI, toJ), so it sees the piece as it was
             // before this move could make it a king.
-            sc_GameLogic.CheckChained(m, k);
+            sc_GameLogic.CheckChained(toI, toJ);
             
-            sc_GameLogic.CheckIfKing(m, k);
+            sc_GameLogic.CheckIfKing(toI, toJ);
 
-            // The turn passes only when no further jump is pending. In a game mode other than
-            // Multiplayer or AI, nothing is passed here.
+            // The turn passes only when no further jump is pending.
             if (!sc_GameLogic.IsChained)
             {
                 if (sc_GameLogic.gameMode == DefinedVars.GameMode.Multiplayer)

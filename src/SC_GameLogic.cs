@@ -138,7 +138,7 @@ public class SC_GameLogic : MonoBehaviour {
 		}
 	}
 	
-	// Called by SC_Checkers.cs When A checkers is touched
+	// Called by SC_GameController.cs When A checkers is touched
 	public void CheckersLogic(int _I, int _J){
 		Debug.Log("CheckersLogic:"+_I+_J);
 		if(!SC_CheckerLogic.isFocus && sc_GuiManager.unityObjects["Checkers_"+_I+_J].GetComponent<UIButton>().IsDraggable){
@@ -1760,10 +1760,10 @@ public class SC_GameLogic : MonoBehaviour {
 			if(move.ContainsKey("Burned")){
 				List<object> burned = move["Burned"] as List<object>;
 				if(burned != null && burned.Count >= 2){
-					long I = (long)burned[0];
-					long J = (long)burned[1];
-					if(IsOnBoard(I,J)){
-						RemoveChecker((int)I,(int)J);
+					long burnedI = (long)burned[0];
+					long burnedJ = (long)burned[1];
+					if(IsOnBoard(burnedI,burnedJ)){
+						RemoveChecker((int)burnedI,(int)burnedJ);
 					}
 				}
 			}
@@ -1775,8 +1775,7 @@ public class SC_GameLogic : MonoBehaviour {
 			
 			sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ].SetActive(false);
 			sc_GuiManager.unityObjects["Checkers_"+toI+toJ].SetActive(true);
-			string _animationName = "Checkers_"+fromI+fromJ+"_Tex";
-			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>().CurAnimIndex);	
+			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ+"_Tex"].GetComponent<PackedSprite>().CurAnimIndex);	
 
 			CheckIfOpponentKing((int)toI,(int)toJ);
 		}
@@ -1786,7 +1785,7 @@ public class SC_GameLogic : MonoBehaviour {
 	}
 	
 	//The new board and depth
-	private static System.Collections.IEnumerator GetBestMove (Board.Side color, Board board, int depth,  System.Action<Move> result){
+	private static IEnumerator GetBestMove (Board.Side color, Board board, int depth,  System.Action<Move> result){
 		
 		//Declare all returned variables
 		List<Move> bestMoves = new List<Move>();
@@ -1875,9 +1874,8 @@ public class SC_GameLogic : MonoBehaviour {
 		int playerKings = board.GetNumKings(color);
 		int aiKings = board.GetNumKings(Board.Opposite(color));
 		
-		int _score = playerCheckers - aiCheckers + playerKings - aiKings;
 		//if you have more, you are winning
-		return _score;
+		return playerCheckers - aiCheckers + playerKings - aiKings;
 		
 	}
 
@@ -1899,9 +1897,9 @@ public class SC_GameLogic : MonoBehaviour {
 			
 			if(move.ContainsKey("Burned")){//if contains burned key word, remove checker that is burned
 				
-				long I = (long)((List<object>)move["Burned"])[0];
-				long J = (long)((List<object>)move["Burned"])[1];
-				RemoveChecker((int)I,(int)J);
+				long burnedI = (long)((List<object>)move["Burned"])[0];
+				long burnedJ = (long)((List<object>)move["Burned"])[1];
+				RemoveChecker((int)burnedI,(int)burnedJ);
 			}
 			
 			if(eatenI != -1 && eatenJ != -1){ //if eaten id wasn't null
@@ -1913,8 +1911,7 @@ public class SC_GameLogic : MonoBehaviour {
 			
 			sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ].SetActive(false);//resets original checker
 			sc_GuiManager.unityObjects["Checkers_"+toI+toJ].SetActive(true);//indicates new checker's location
-			string _animationName = "Checkers_"+fromI+fromJ+"_Tex";
-			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects[_animationName].GetComponent<PackedSprite>().CurAnimIndex);	
+			sc_GuiManager.unityObjects["Checkers_"+toI+toJ+"_Tex"].GetComponent<PackedSprite>().PlayAnim(sc_GuiManager.unityObjects["Checkers_"+fromI+fromJ+"_Tex"].GetComponent<PackedSprite>().CurAnimIndex);	
 			//animates the new checker
 			CheckIfOpponentKingAI((int)toI,(int)toJ);//check if opponent checker reached the last row
 		}
@@ -1947,8 +1944,8 @@ public class SC_GameLogic : MonoBehaviour {
 			signJ = -1;
 		}
 		
-		int tmpI = fromI = fromI + signI;
-		int tmpJ = fromJ = fromJ + signJ;
+		int tmpI = fromI + signI;
+		int tmpJ = fromJ + signJ;
 		while(tmpI != toI && tmpJ != toJ){
 			if(gameMatrix[tmpI,tmpJ].spot != DefinedVars.SpotKind.Empty){
 				sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Eat");
@@ -1981,8 +1978,8 @@ public class SC_GameLogic : MonoBehaviour {
 			signJ = -1;
 		}
 		
-		int tmpI = fromI = fromI + signI;
-		int tmpJ = fromJ = fromJ + signJ;
+		int tmpI = fromI + signI;
+		int tmpJ = fromJ + signJ;
 		while(tmpI != toI && tmpJ != toJ){
 			if(gameMatrix[tmpI,tmpJ].spot != DefinedVars.SpotKind.Empty){
 				RemoveCheckerAI(tmpI,tmpJ);

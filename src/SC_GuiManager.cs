@@ -35,8 +35,6 @@ public class SC_GuiManager : MonoBehaviour {
 
 	public static bool notifications;
 
-	private static Dictionary<string, int> ec;
-	private static Dictionary<string, int> ed;
     
     #endregion
 
@@ -120,7 +118,6 @@ public class SC_GuiManager : MonoBehaviour {
 		Debug.Log(SystemInfo.deviceModel);
 		Debug.Log(SystemInfo.deviceName);
 		
-		// This match is exact and case-sensitive on the reported model string.
 		switch(SystemInfo.deviceModel) {
 		case "samsung GT-I9000T":
 			prefabRef = "GalaxyS1";
@@ -165,10 +162,9 @@ public class SC_GuiManager : MonoBehaviour {
 	private void resize(string name) {
 		float targetaspect = 0.5633803f;
 		float windowaspect = (float) Screen.width / (float) Screen.height;
-		// Width is scaled by the screen aspect over the target aspect. On a 720x1280 screen,
-		// 0.5625 / 0.5634 gives about 0.998, so the width is almost unchanged.
-		float scaleheight = windowaspect / targetaspect;
-		GameObject.Find(name).transform.localScale = new Vector3(scaleheight, 1, 1);
+		// Width is scaled by the screen aspect over the target aspect.
+		float scalewidth = windowaspect / targetaspect;
+		GameObject.Find(name).transform.localScale = new Vector3(scalewidth, 1, 1);
 	}
 
 	public void InitMenuButtonsLogic() {
@@ -203,10 +199,9 @@ public class SC_GuiManager : MonoBehaviour {
 			if(OverridePrefabRef != DefinedVars.PlatformGenerations.NONE) {
 				prefabRef = OverridePrefabRef.ToString();
 			}
-			GameObject go = Instantiate ( Resources.Load ( prefabRef + "/" + prefabRef + "Game") ) as GameObject;
+			Instantiate ( Resources.Load ( prefabRef + "/" + prefabRef + "Game") );
 		}
 		unityObjects = new Dictionary<string, GameObject> ();
-		unityObjects.Clear();
 
 		GameObject[] gos = GameObject.FindGameObjectsWithTag( "UnityObjects" );
 		

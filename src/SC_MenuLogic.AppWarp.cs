@@ -323,9 +323,9 @@ public partial class SC_MenuLogic : MonoBehaviour
         Debug.Log("Username: " + sc_GuiManager.currentUser.Opponent + " URL of Pic: " + (string)_Json["UserProfilePic"]);
     }
 
-    public void OnPrivateUpdateReceived(string sender, byte[] eventObj, bool fromUdp)
+    public void OnPrivateUpdateReceived(string sender, byte[] update, bool fromUdp)
     {
-        string message = DefinedVars.GetString(eventObj);
+        string message = DefinedVars.GetString(update);
         Debug.Log("OnPrivateUpdateReceived " + message);
         Dictionary<string, object> _Json = MiniJSON.Json.Deserialize(message) as Dictionary<string, object>;
         switch ((string)_Json["update"])

@@ -101,13 +101,11 @@ public partial class SC_MenuLogic : MonoBehaviour
 		}
 		if ( userMoney >= 1) {
 			Debug.Log (moneySliderIndex);
-			float maxValue = _amountToBet[moneySliderIndex];
-			Debug.Log (maxValue);
+			Debug.Log (_amountToBet[moneySliderIndex]);
 			// Each step of the slider covers 1/moneySliderIndex of its travel, so divided equals
-			// _Value * moneySliderIndex. Example: moneySliderIndex 4, _Value 0.6 gives divided
-			// 2.4, rounded to 2, so the stake is _amountToBet[2]. When moneySliderIndex is 0,
-			// float division gives positive infinity here, divided is 0, and the first amount is
-			// chosen.
+			// _Value * moneySliderIndex. Example: moneySliderIndex 2, _Value 0.6 gives divided
+			// 1.2, rounded to 1, so the stake is _amountToBet[1]. When moneySliderIndex is 0,
+			// divided is 0 and the first amount is chosen.
 			float sliderDivision = (1.0f/(moneySliderIndex)); 
 			float divided = _Value / sliderDivision;
 			int value = Mathf.RoundToInt(divided);
@@ -185,7 +183,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 			userMoney = sc_GuiManager.currentUser.RealCurrency;
 		}
 		// Finds the last index whose amount is not above the balance, assuming _amountToBet is in
-		// ascending order. Example: amounts 10, 50, 100 and a balance of 60 stop at i = 2, so
+		// ascending order. Example: amounts 1, 5, 10 and a balance of 7 stop at i = 2, so
 		// moneySliderIndex is 1.
 		if (userMoney > 1) {
 			for (int i = 0; i < _amountToBet.Count; i++) {
@@ -504,8 +502,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		}
 		if ( userMoney >= 1) {
 			Debug.Log (moneySliderIndex);
-			float maxValue = _amountToBet[moneySliderIndex];
-			Debug.Log (maxValue);
+			Debug.Log (_amountToBet[moneySliderIndex]);
 			float sliderDivision = (1.0f/(moneySliderIndex)); 
 			float divided = _Value / sliderDivision;
 			int value = Mathf.RoundToInt(divided);
@@ -645,8 +642,6 @@ public partial class SC_MenuLogic : MonoBehaviour
 		sc_GuiManager.unityObjects["Gui_Lobby_ProfilePic"].GetComponent<MeshRenderer>().material.mainTexture = userFacebookTexture;
 		
 		SC_NotificationKit.Register();
-		string _device = string.Empty;
-		_device = SC_NotificationKit.GetDeviceToken ();
 		
 		InstalledFacebook.Clear();
 		PlayRequestsFacebook.Clear();
@@ -698,8 +693,7 @@ public partial class SC_MenuLogic : MonoBehaviour
         Debug.Log (sc_GuiManager.currentUser.UserName);
 		
 		SC_NotificationKit.Register();
-		string _device = string.Empty;
-		_device = SC_NotificationKit.GetDeviceToken ();
+		string _device = SC_NotificationKit.GetDeviceToken ();
 		
 		Debug.Log("_device " + _device + " " + SC_NotificationKit.IsRegistered());
 		// Every guest shares the password "Guest"; the e-mail is built from the user name so each

@@ -142,8 +142,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
   }
   public void OnKeyboardTextChanged(string _Msg)
   {
-    DefinedVars.KeyboardState keyboardState = this.keyboardState;
-    if (keyboardState != DefinedVars.KeyboardState.Search)
+    if (this.keyboardState != DefinedVars.KeyboardState.Search)
     {
       return;
     }
@@ -241,11 +240,11 @@ public partial class SC_MenuLogic : MonoBehaviour {
     SpriteText chatTxt = this.sc_GuiManager.unityObjects["Gui_Chat_Text"].GetComponent<SpriteText>();
     chatTxt.Text = chatTxt.Text + "\n" + _Msg;
 
-    string text = this.sc_GuiManager.unityObjects["Gui_Chat_Text"].GetComponent<SpriteText>().Text;
+    string text = chatTxt.Text;
     int lines = text.Split(Environment.NewLine.ToCharArray()).Length;
     if (lines > chatLinesAmount) {
       text = RemoveFirstLines(text, lines - chatLinesAmount);
-      this.sc_GuiManager.unityObjects["Gui_Chat_Text"].GetComponent<SpriteText>().Text = text;
+      chatTxt.Text = text;
     }
   }
 
@@ -303,10 +302,9 @@ public partial class SC_MenuLogic : MonoBehaviour {
   public bool IsCorrectNumber(string state, string Value)
   {
     Value = Value.Trim();
-    Boolean IsNum;
     sc_GuiManager.unityObjects["ErrorMessage"].GetComponent<SpriteText>().Text = string.Empty;
     long digit;
-    if (IsNum = Int64.TryParse(Value, out digit))
+    if (Int64.TryParse(Value, out digit))
     {
       switch (state)
       {
@@ -420,10 +418,10 @@ public partial class SC_MenuLogic : MonoBehaviour {
   }
   public void ChangeBackGroundButtonsState(string buttonGroupName, bool state)
   {
-    Transform GO = this.sc_GuiManager.unityObjects[buttonGroupName].gameObject.transform;
-    for (int i = 0; i < GO.childCount; ++i)
+    Transform group = this.sc_GuiManager.unityObjects[buttonGroupName].transform;
+    for (int i = 0; i < group.childCount; ++i)
     {
-      GO.GetChild(i).GetComponent<BoxCollider>().enabled = state;
+      group.GetChild(i).GetComponent<BoxCollider>().enabled = state;
     }
   }
   // This function will reset all the vars of the user.

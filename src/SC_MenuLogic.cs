@@ -117,7 +117,8 @@ public partial class SC_MenuLogic : MonoBehaviour {
 	//Game Methods
 	int turnTimeForPlayer = 600;
 	/// <summary>
-	/// turnTimeForPlayer and actualTurnTimeForPlayer are kept as separate values, 600 and 20.
+	/// turnTimeForPlayer is the game server room's turn time; actualTurnTimeForPlayer is the game's
+	/// own turn clock.
 	/// </summary>
 	int actualTurnTimeForPlayer = 20;
 	float refreshRateTime = 2;

@@ -68,7 +68,6 @@ class SC_NotificationKit : MonoBehaviour {
 	{
 		Debug.Log("In Events: Error!!! " + errorId);
 		_text = "In Events: Error: " + errorId;
-		// An event with no subscribers is null, so invoking it unchecked would throw.
 		if(OnError != null) OnError(errorId);
 	}
 	
