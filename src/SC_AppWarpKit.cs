@@ -10,7 +10,13 @@ public class SC_AppWarpKit : MonoBehaviour {
 
 	public static void WarpInit(string apiKey, string secretKey) {
 		WarpClient.initialize(apiKey, secretKey);
-		WarpClient.GetInstance().AddListener(new SC_Listener_AppWarp());
+		SC_Listener_AppWarp listener = new SC_Listener_AppWarp();
+		WarpClient.GetInstance().AddConnectionRequestListener(listener);
+		WarpClient.GetInstance().AddLobbyRequestListener(listener);
+		WarpClient.GetInstance().AddZoneRequestListener(listener);
+		WarpClient.GetInstance().AddRoomRequestListener(listener);
+		WarpClient.GetInstance().AddTurnBasedRoomRequestListener(listener);
+		WarpClient.GetInstance().AddNotificationListener(listener);
 	}
 
 	void Update() {

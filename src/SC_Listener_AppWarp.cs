@@ -1,13 +1,15 @@
 using System;
 using com.shephertz.app42.gaming.multiplayer.client;
 using com.shephertz.app42.gaming.multiplayer.client.events;
+using com.shephertz.app42.gaming.multiplayer.client.listener;
 
 /// <summary>
 /// Receives the AppWarp client's answers and notifications and raises them as static events, which
 /// the game's components subscribe to in OnEnable. SC_AppWarpKit registers one instance with the
-/// client.
+/// client as each of its listeners.
 /// </summary>
-public class SC_Listener_AppWarp : WarpListener {
+public class SC_Listener_AppWarp : ConnectionRequestListener, LobbyRequestListener, ZoneRequestListener,
+	RoomRequestListener, TurnBasedRoomListener, NotifyListener {
 	public static event Action<ConnectEvent> onConnectToAppWarp;
 	public static event Action<ConnectEvent> onDisconnectFromAppWarp;
 	public static event Action<LobbyEvent> OnJoinLobbyDone;

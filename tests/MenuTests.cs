@@ -7,7 +7,7 @@ using Xunit;
 // of the screen.
 public class MenuTests {
 
-	static void Stake(int coins) {
+	static void Spend(int coins) {
 		TestScene.Manager<SC_DataBaseKit>().UpdateUserCurrency(SystemInfo.deviceUniqueIdentifier, coins, SC_DataBaseKit.CurrencyAction.Subtraction);
 		TestScene.Run(0.5f);
 	}
@@ -114,7 +114,7 @@ public class MenuTests {
 	[Fact]
 	public void NotEnoughMoneyWithAnEmptyPurse() {
 		TestScene.GuestInLobby();
-		Stake(100);
+		Spend(100);
 
 		TestScene.Do("tap Input_Lobby_Play");
 

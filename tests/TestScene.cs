@@ -117,10 +117,6 @@ static class TestScene {
 		Do("drag Checkers_" + m.FromI + m.FromJ + " Collider_" + m.ToI + m.ToJ);
 	}
 
-	public static int Count(params DefinedVars.SpotKind[] kinds) {
-		return Game.gameMatrix.Cast<CheckerSlot>().Count(c => kinds.Contains(c.spot));
-	}
-
 	// Puts pieces on an empty board, shown as the game shows them.
 	public static void SetBoard(Dictionary<string, DefinedVars.SpotKind> pieces) {
 		SC_GameLogic game = Game;

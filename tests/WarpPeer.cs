@@ -2,6 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using com.shephertz.app42.gaming.multiplayer.client;
+using com.shephertz.app42.gaming.multiplayer.client.listener;
+
+// Every listener of the client, so that one proxy hears all that the server tells.
+public interface WarpPeerListener : ConnectionRequestListener, LobbyRequestListener, ZoneRequestListener,
+	RoomRequestListener, TurnBasedRoomListener, NotifyListener {
+}
 
 // The other user of the game server, played by a test through its own client: it records what
 // the server tells it.
@@ -15,10 +21,15 @@ public class WarpPeer : DispatchProxy {
 	}
 
 	public static WarpPeer Connect(string name) {
-		WarpListener listener = DispatchProxy.Create<WarpListener, WarpPeer>();
+		WarpPeerListener listener = DispatchProxy.Create<WarpPeerListener, WarpPeer>();
 		WarpPeer peer = (WarpPeer)listener;
 		peer.Client = new WarpClient();
-		peer.Client.AddListener(listener);
+		peer.Client.AddConnectionRequestListener(listener);
+		peer.Client.AddLobbyRequestListener(listener);
+		peer.Client.AddZoneRequestListener(listener);
+		peer.Client.AddRoomRequestListener(listener);
+		peer.Client.AddTurnBasedRoomRequestListener(listener);
+		peer.Client.AddNotificationListener(listener);
 		peer.Client.Connect(name);
 		peer.Client.Update();
 		return peer;

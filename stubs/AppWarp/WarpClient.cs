@@ -1,32 +1,49 @@
 // Stand-in for the AppWarp client and its game server. The server's state (users, lobby, turn-based
 // rooms and each user's waiting events) lives in the services folder (ServiceStore), so copies of
 // the game on this machine meet there. Every request is answered, and every notification
-// delivered, as an event that the client hands to its listener in Update (the frame loop).
+// delivered, as an event that the client hands to its listeners in Update (the frame loop).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.shephertz.app42.gaming.multiplayer.client.events;
+using com.shephertz.app42.gaming.multiplayer.client.listener;
 
-namespace com.shephertz.app42.gaming.multiplayer.client {
+namespace com.shephertz.app42.gaming.multiplayer.client.listener {
 
-	// The callbacks of the client, one per answer or notification.
-	public interface WarpListener {
+	// The callbacks of the client, one per answer or notification, grouped as the client's
+	// listeners are.
+	public interface ConnectionRequestListener {
 		void onConnectDone(ConnectEvent e);
 		void onDisconnectDone(ConnectEvent e);
+	}
+
+	public interface LobbyRequestListener {
 		void onJoinLobbyDone(LobbyEvent e);
 		void onSubscribeLobbyDone(LobbyEvent e);
 		void onLeaveLobbyDone(LobbyEvent e);
 		void onGetLiveLobbyInfoDone(LiveRoomInfoEvent e);
+	}
+
+	public interface ZoneRequestListener {
 		void onCreateRoomDone(RoomEvent e);
 		void onDeleteRoomDone(RoomEvent e);
 		void onGetMatchedRoomsDone(MatchedRoomsEvent e);
+	}
+
+	public interface RoomRequestListener {
 		void onGetLiveRoomInfoDone(LiveRoomInfoEvent e);
 		void onJoinRoomDone(RoomEvent e);
 		void onSubscribeRoomDone(RoomEvent e);
 		void onLeaveRoomDone(RoomEvent e);
 		void onUnSubscribeRoomDone(RoomEvent e);
+	}
+
+	public interface TurnBasedRoomListener {
 		void onStartGameDone(byte result);
 		void onSendMoveDone(byte result);
+	}
+
+	public interface NotifyListener {
 		void onRoomCreated(RoomData room);
 		void onUserJoinedRoom(RoomData room, string user);
 		void onUserLeftRoom(RoomData room, string user);
@@ -37,6 +54,9 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 		void onPrivateUpdateReceived(string sender, byte[] update, bool fromUdp);
 		void onUpdatePeersReceived(UpdateEvent e);
 	}
+}
+
+namespace com.shephertz.app42.gaming.multiplayer.client {
 
 	public class WarpClient {
 		public class Room {
@@ -69,7 +89,12 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 		}
 
 		static WarpClient instance;
-		readonly List<WarpListener> listeners = new List<WarpListener>();
+		readonly List<ConnectionRequestListener> connectionListeners = new List<ConnectionRequestListener>();
+		readonly List<LobbyRequestListener> lobbyListeners = new List<LobbyRequestListener>();
+		readonly List<ZoneRequestListener> zoneListeners = new List<ZoneRequestListener>();
+		readonly List<RoomRequestListener> roomListeners = new List<RoomRequestListener>();
+		readonly List<TurnBasedRoomListener> turnBasedListeners = new List<TurnBasedRoomListener>();
+		readonly List<NotifyListener> notifyListeners = new List<NotifyListener>();
 		string user;
 		DateTime seen;
 
@@ -81,8 +106,28 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 			return instance;
 		}
 
-		public void AddListener(WarpListener listener) {
-			listeners.Add(listener);
+		public void AddConnectionRequestListener(ConnectionRequestListener listener) {
+			connectionListeners.Add(listener);
+		}
+
+		public void AddLobbyRequestListener(LobbyRequestListener listener) {
+			lobbyListeners.Add(listener);
+		}
+
+		public void AddZoneRequestListener(ZoneRequestListener listener) {
+			zoneListeners.Add(listener);
+		}
+
+		public void AddRoomRequestListener(RoomRequestListener listener) {
+			roomListeners.Add(listener);
+		}
+
+		public void AddTurnBasedRoomRequestListener(TurnBasedRoomListener listener) {
+			turnBasedListeners.Add(listener);
+		}
+
+		public void AddNotificationListener(NotifyListener listener) {
+			notifyListeners.Add(listener);
 		}
 
 		static Player PlayerOf(State s, string name) {
@@ -309,18 +354,21 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 				me.Inbox.Clear();
 				return taken;
 			});
-			foreach (Message m in inbox)
-				foreach (WarpListener l in listeners.ToList()) Deliver(l, m);
+			foreach (Message m in inbox) Deliver(m);
 		}
 
-		static void Deliver(WarpListener l, Message m) {
+		static void Each<T>(List<T> listeners, Action<T> call) {
+			foreach (T l in listeners.ToList()) call(l);
+		}
+
+		void Deliver(Message m) {
 			RoomData data = Data(m.Room);
 			switch (m.Kind) {
-			case "connect": l.onConnectDone(new ConnectEvent { result = m.Result }); break;
-			case "disconnect": l.onDisconnectDone(new ConnectEvent { result = m.Result }); break;
-			case "joinLobby": l.onJoinLobbyDone(new LobbyEvent { result = m.Result }); break;
-			case "subscribeLobby": l.onSubscribeLobbyDone(new LobbyEvent { result = m.Result }); break;
-			case "leaveLobby": l.onLeaveLobbyDone(new LobbyEvent { result = m.Result }); break;
+			case "connect": Each(connectionListeners, l => l.onConnectDone(new ConnectEvent { result = m.Result })); break;
+			case "disconnect": Each(connectionListeners, l => l.onDisconnectDone(new ConnectEvent { result = m.Result })); break;
+			case "joinLobby": Each(lobbyListeners, l => l.onJoinLobbyDone(new LobbyEvent { result = m.Result })); break;
+			case "subscribeLobby": Each(lobbyListeners, l => l.onSubscribeLobbyDone(new LobbyEvent { result = m.Result })); break;
+			case "leaveLobby": Each(lobbyListeners, l => l.onLeaveLobbyDone(new LobbyEvent { result = m.Result })); break;
 			case "lobbyInfo":
 			case "roomInfo":
 				LiveRoomInfoEvent info = new LiveRoomInfoEvent {
@@ -328,26 +376,26 @@ namespace com.shephertz.app42.gaming.multiplayer.client {
 					joinedUsers = m.Room == null || m.Room.Joined.Count == 0 ? null : m.Room.Joined.ToArray(),
 					properties = m.Room == null ? null : m.Room.Properties.ToDictionary(p => p.Key, p => (object)p.Value)
 				};
-				if (m.Kind == "lobbyInfo") l.onGetLiveLobbyInfoDone(info); else l.onGetLiveRoomInfoDone(info);
+				if (m.Kind == "lobbyInfo") Each(lobbyListeners, l => l.onGetLiveLobbyInfoDone(info)); else Each(roomListeners, l => l.onGetLiveRoomInfoDone(info));
 				break;
-			case "createRoom": l.onCreateRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "deleteRoom": l.onDeleteRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "matchedRooms": l.onGetMatchedRoomsDone(new MatchedRoomsEvent { result = m.Result, rooms = m.Rooms.Select(Data).ToArray() }); break;
-			case "joinRoom": l.onJoinRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "subscribeRoom": l.onSubscribeRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "leaveRoom": l.onLeaveRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "unsubscribeRoom": l.onUnSubscribeRoomDone(new RoomEvent { result = m.Result, data = data }); break;
-			case "startGameDone": l.onStartGameDone(m.Result); break;
-			case "sendMoveDone": l.onSendMoveDone(m.Result); break;
-			case "roomCreated": l.onRoomCreated(data); break;
-			case "userJoined": l.onUserJoinedRoom(data, m.Sender); break;
-			case "userLeft": l.onUserLeftRoom(data, m.Sender); break;
-			case "gameStarted": l.onGameStarted(m.Sender, m.Room.Id, m.NextTurn); break;
-			case "gameStopped": l.onGameStopped(m.Sender, m.Room.Id); break;
-			case "move": l.onMoveCompleted(new MoveEvent { sender = m.Sender, moveData = m.Text, nextTurn = m.NextTurn }); break;
-			case "chat": l.onChatReceived(new ChatEvent { sender = m.Sender, message = m.Text }); break;
-			case "privateUpdate": l.onPrivateUpdateReceived(m.Sender, m.Bytes, false); break;
-			case "updatePeers": l.onUpdatePeersReceived(new UpdateEvent { update = m.Bytes }); break;
+			case "createRoom": Each(zoneListeners, l => l.onCreateRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "deleteRoom": Each(zoneListeners, l => l.onDeleteRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "matchedRooms": Each(zoneListeners, l => l.onGetMatchedRoomsDone(new MatchedRoomsEvent { result = m.Result, rooms = m.Rooms.Select(Data).ToArray() })); break;
+			case "joinRoom": Each(roomListeners, l => l.onJoinRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "subscribeRoom": Each(roomListeners, l => l.onSubscribeRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "leaveRoom": Each(roomListeners, l => l.onLeaveRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "unsubscribeRoom": Each(roomListeners, l => l.onUnSubscribeRoomDone(new RoomEvent { result = m.Result, data = data })); break;
+			case "startGameDone": Each(turnBasedListeners, l => l.onStartGameDone(m.Result)); break;
+			case "sendMoveDone": Each(turnBasedListeners, l => l.onSendMoveDone(m.Result)); break;
+			case "roomCreated": Each(notifyListeners, l => l.onRoomCreated(data)); break;
+			case "userJoined": Each(notifyListeners, l => l.onUserJoinedRoom(data, m.Sender)); break;
+			case "userLeft": Each(notifyListeners, l => l.onUserLeftRoom(data, m.Sender)); break;
+			case "gameStarted": Each(notifyListeners, l => l.onGameStarted(m.Sender, m.Room.Id, m.NextTurn)); break;
+			case "gameStopped": Each(notifyListeners, l => l.onGameStopped(m.Sender, m.Room.Id)); break;
+			case "move": Each(notifyListeners, l => l.onMoveCompleted(new MoveEvent { sender = m.Sender, moveData = m.Text, nextTurn = m.NextTurn })); break;
+			case "chat": Each(notifyListeners, l => l.onChatReceived(new ChatEvent { sender = m.Sender, message = m.Text })); break;
+			case "privateUpdate": Each(notifyListeners, l => l.onPrivateUpdateReceived(m.Sender, m.Bytes, false)); break;
+			case "updatePeers": Each(notifyListeners, l => l.onUpdatePeersReceived(new UpdateEvent { update = m.Bytes })); break;
 			}
 		}
 	}
