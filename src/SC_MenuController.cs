@@ -27,19 +27,15 @@ public class SC_MenuController : MonoBehaviour {
 	
 	// Invoked in order to remove the object from registry
 	void OnDisable () {
-		// This must mirror the subscription in OnEnable. A static event holds a reference to this
-		// instance, so skipping the removal would keep firing into a disabled or destroyed
-		// controller. It would also stack a second subscription on the next enable.
+		// Mirrors the subscription in OnEnable.
 		SC_GuiManager.OnFinishedInitGameObjects -= OnFinishedInitGameObjects;
 	}
 	
 	// Invoked before the Start method, will invoke once per script
 	void Awake () {
 		if (sc_GuiManager == null) {
-			// The object names "SC_Managers" and "SC_MenuLogic" must match the scene exactly.
-			// GameObject.Find returns null for a missing or inactive object, and the chained
-			// GetComponent call would then throw. The null checks keep any reference that is
-			// already assigned.
+			// The object names "SC_Managers" and "SC_MenuLogic" must match the scene. The null
+			// checks keep any reference that is already assigned.
 			sc_GuiManager = GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>();
 		}
 		if (sc_MenuLogic == null) {
@@ -57,9 +53,7 @@ public class SC_MenuController : MonoBehaviour {
 		// Logged once the GUI objects are ready and wiring begins.
 		Debug.Log("SC_MenuController");
 
-        // Every key used below must be present in unityObjects, or the indexer throws and the
-        // remaining buttons stay unwired. AddInputDelegate adds to a list, so if this method ran
-        // twice each button would invoke its handler twice per tap.
+        // Every key used below must be present in unityObjects.
         sc_GuiManager.unityObjects["Controller_Btn_Draw"].GetComponent<UIButton>().AddInputDelegate(this.Controller_Btn_Draw);
         sc_GuiManager.unityObjects["Controller_Btn_Quit"].GetComponent<UIButton>().AddInputDelegate(this.Controller_Btn_Quit);
         sc_GuiManager.unityObjects["Controller_Btn_Chat"].GetComponent<UIStateToggleBtn>().AddInputDelegate(this.Controller_Btn_Chat);
@@ -490,9 +484,7 @@ public class SC_MenuController : MonoBehaviour {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
             // The row index is taken from the name of the tapped object's parent, so list rows
-            // must be named with plain integers such as "0", "1" or "2". Int32.Parse throws
-            // FormatException on any other name and OverflowException on values outside the Int32
-            // range.
+            // are named with plain integers such as "0", "1" or "2".
             this.sc_MenuLogic.Input_FriendsLounge_PlayFriendsLogic(Int32.Parse(ptr.targetObj.gameObject.transform.parent.name));
         }
     }
@@ -517,8 +509,7 @@ public class SC_MenuController : MonoBehaviour {
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
-            // Same rule as the other row handlers: the parent object's name must parse as an
-            // Int32, or the tap throws before reaching the menu logic.
+            // Same rule as the other row handlers: the row index is the parent object's name.
             this.sc_MenuLogic.Input_InviteFriends_Invite( Int32.Parse(ptr.targetObj.gameObject.transform.parent.name) );
       	}
     }
@@ -559,8 +550,7 @@ public class SC_MenuController : MonoBehaviour {
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
-            // The index of the request comes from the parent object's name. A non-numeric name
-            // throws here.
+            // The index of the request comes from the parent object's name.
             this.sc_MenuLogic.Input_PlayRequests_Play(Int32.Parse(ptr.targetObj.gameObject.transform.parent.name));
         }
     }
@@ -568,8 +558,7 @@ public class SC_MenuController : MonoBehaviour {
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
-            // Deleting also depends on the parent name being an integer string. With duplicate row
-            // names, two rows would report the same index.
+            // Deleting also takes the index from the parent object's name.
             this.sc_MenuLogic.Input_PlayRequests_DeleteMailLogic(Int32.Parse(ptr.targetObj.gameObject.transform.parent.name));
         }
     }
