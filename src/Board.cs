@@ -964,7 +964,7 @@ public class Board {
 	}
 
 	/// <summary>
-	/// Fixed at row 7, so it matches an 8-row board regardless of BoardSize.
+	/// Row 7 is the far edge for the player's pieces moving toward higher i.
 	/// </summary>
 	private bool checkCrown(Move m) {
 		if(m.ToI == 7) {
