@@ -54,8 +54,7 @@ public class Board {
 		this.LastJAI = _lastJAI;
 		this.IsChained = _isChained;
 		this.playerGameSide = _playerGameSide;
-		// _gameMatrix must be at least BoardSize by BoardSize with no null cells, or the copy loop
-		// throws.
+		// _gameMatrix must be at least BoardSize by BoardSize with no null cells.
 		this.gameMatrix = new CheckerSlot[DefinedVars.BoardSize, DefinedVars.BoardSize];
 		
 		for(int i =0; i < DefinedVars.BoardSize; i++) {

@@ -80,7 +80,7 @@ public class SC_AddFriendController : MonoBehaviour {
        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
        {
            // The row number is the button parent's name parsed as an int, so each row object must
-           // be named with digits only or int.Parse throws.
+           // be named with digits only.
            sc_AddFriendLogic.Input_FriendsLounge_PlayFriendsLogic(int.Parse(ptr.targetObj.gameObject.transform.parent.name));
        }
    }

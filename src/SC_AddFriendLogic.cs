@@ -88,7 +88,7 @@ public class SC_AddFriendLogic : MonoBehaviour
 
         #region Reference Checker
         // GameObject.Find only sees active objects, so these must exist and be active when Awake
-        // runs, or the GetComponent call throws.
+        // runs.
         if (sc_GuiManager == null)
         {
             sc_GuiManager = GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>();
@@ -176,7 +176,7 @@ public class SC_AddFriendLogic : MonoBehaviour
     {
         Debug.Log("OnPrivateUpdateReceived MenuLogic, update: " + DefinedVars.GetString(update));
 
-        // The payload must be a JSON object with an "update" key, or the indexer throws.
+        // The payload is a JSON object with an "update" key.
         var str = DefinedVars.GetString(update);
         var dict = Json.Deserialize(str) as Dictionary<string, object>;
 
@@ -413,8 +413,7 @@ public class SC_AddFriendLogic : MonoBehaviour
             _InstalledFriendsList.ClearList(true);
         }
 
-        // Each entry must carry id, name, installed and picture.data.url. A missing key throws
-        // KeyNotFoundException and ends the loop partway.
+        // Each entry carries id, name, installed and picture.data.url.
         foreach (Dictionary<string, object> d in dataList)
         {
             var _picDict = d["picture"] as Dictionary<string, object>;

@@ -78,7 +78,7 @@ public class SC_AudioManager : MonoBehaviour {
 
     /// <summary>
     /// The bank is rebuilt for every scene, and only Scene_Menu fills it. Callers may only request
-    /// names loaded for the current scene, because a missing key throws.
+    /// names loaded for the current scene.
     /// </summary>
     public void InstantiateBankSound()
     {

@@ -10,7 +10,7 @@ public class SC_CheckerLogic : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        // Start throws if no object named "SC_GameLogic" with that component exists.
+        // An object named "SC_GameLogic" with that component must exist.
         if(sc_GameLogic == null) {
             sc_GameLogic = GameObject.Find("SC_GameLogic").GetComponent<SC_GameLogic>();
         }

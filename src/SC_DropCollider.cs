@@ -48,7 +48,7 @@ public class SC_DropCollider : MonoBehaviour
         {
             SC_CheckerLogic.isFocus = false;
             // unityObjects is keyed by GameObject name. The drag object, and a companion named
-            // with a "_Tex" suffix, must both be registered, or the lookup throws.
+            // with a "_Tex" suffix, must both be registered.
             sc_GuiManager.unityObjects[parms.dragObj.gameObject.name].SetActive(false);
             relatedChecker.transform.parent.gameObject.SetActive(true);
             // Copies the dragged sprite's current animation index onto the restored piece, so it

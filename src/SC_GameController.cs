@@ -47,7 +47,7 @@ public class SC_GameController : MonoBehaviour
 
         // Only squares whose row and column add up to an odd number are registered (01, 03 … 10,
         // 12 … 76), four per row across eight rows. Each key must exist in unityObjects and carry
-        // a UIButton component, or registration throws.
+        // a UIButton component.
         sc_GuiManager.unityObjects["Checkers_01"].GetComponent<UIButton>().
                            AddInputDelegate(Checkers_01);
         sc_GuiManager.unityObjects["Checkers_03"].GetComponent<UIButton>().
@@ -116,8 +116,7 @@ public class SC_GameController : MonoBehaviour
 
     /// <summary>
     /// Every handler below follows the same pattern with its own square. A PRESS selects the square
-    /// through CheckersLogic. A RELEASE_OFF or TAP clears the highlight on that same square. The
-    /// two checks are separate ifs because each call carries a single event.
+    /// through CheckersLogic. A RELEASE_OFF or TAP clears the highlight on that same square.
     /// </summary>
     public void Checkers_01(ref POINTER_INFO ptr)
     {
@@ -489,10 +488,6 @@ public class SC_GameController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The last row, row 7, holds columns 0, 2, 4 and 6, matching the pattern of the other odd
-    /// rows.
-    /// </summary>
     public void Checkers_70(ref POINTER_INFO ptr)
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
@@ -532,10 +527,6 @@ public class SC_GameController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The arguments must stay in step with the method name. A mismatch would select one square
-    /// while the button sits on another.
-    /// </summary>
     public void Checkers_76(ref POINTER_INFO ptr)
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)

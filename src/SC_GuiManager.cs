@@ -186,8 +186,7 @@ public class SC_GuiManager : MonoBehaviour {
 		foreach(GameObject go in gos) {
 			if(go.renderer != null && !go.renderer.enabled) 
 				go.renderer.enabled = true;
-			// Add throws on a second object with the same name, so every tagged object in the menu
-			// scene needs a unique name.
+			// Every tagged object in the menu scene needs a unique name.
 			unityObjects.Add(go.name, go);
 		}
 		if(OnFinishedInitGameObjects != null)

@@ -407,8 +407,7 @@ public partial class SC_MenuLogic : MonoBehaviour
 		Debug.Log ("Input_PlayInvitation_PlayLogic");
 		sc_GuiManager.unityObjects["SC_Managers"].GetComponent<SC_AudioManager>().PlaySoundEffect("SE_Click");
 		
-		// RoomBet arrives as a string in the private update. int.Parse throws on text that is not
-		// a whole number.
+		// RoomBet arrives as a string in the private update.
 		int _invitationBet = int.Parse((string)privateUpdateDictionary["RoomBet"]);
 		long userMoney = 0;
 		if (sc_GuiManager.currentUser.CurState == DefinedVars.CurrencyState.VirtualCurrency) {

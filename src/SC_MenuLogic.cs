@@ -338,8 +338,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake() {
-		// References are looked up by GameObject name. If an object is renamed or missing, Find
-		// returns null and GetComponent throws here.
+		// References are looked up by GameObject name.
 		if (sc_GuiManager == null) { 
 			sc_GuiManager = GameObject.Find("SC_Managers").GetComponent<SC_GuiManager>(); 
 		}	
@@ -549,8 +548,7 @@ public partial class SC_MenuLogic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Dictionary.Add throws on a duplicate key, so this must run only once. Start is its single
-	/// caller.
+	/// Runs once, from Start.
 	/// </summary>
 	void initBots() {
 		botsData.Add("Name","Guest");
