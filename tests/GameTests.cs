@@ -70,8 +70,11 @@ public class GameTests {
 		Move move = TestScene.PlayerMoves()[0];
 
 		TestScene.Drag(move);
+		Move another = TestScene.PlayerMoves().First(m => m.FromI != move.ToI || m.FromJ != move.ToJ);
+		TestScene.Drag(another);
 
 		Assert.NotEqual(DefinedVars.SpotKind.Empty, TestScene.Game.gameMatrix[move.ToI, move.ToJ].spot);
+		Assert.Contains("Checkers_" + another.FromI + another.FromJ + " can't be dragged", TestScene.Log.ToString());
 		Assert.True(TestScene.RunUntil(() => botPieces() != before, 10));
 		Assert.True(TestScene.RunUntil(() => TestScene.Player.IsMyTurn, 5));
 	}

@@ -81,7 +81,8 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject, ITouchT
 	}
 
 	// The drop target's handlers get CancelDone with the dragged object, then the dragged
-	// object's own handlers; a target without one (or none) only ends the drag.
+	// object's own handlers; a target without one (or none) only ends the drag. As in Unity,
+	// an object made inactive on the way gets no message.
 	public bool Drag(string targetName) {
 		if (!IsDraggable) return false;
 		Send(POINTER_INFO.INPUT_EVENT.PRESS);
@@ -96,6 +97,7 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject, ITouchT
 	}
 
 	void DragDrop(GameObject receiver, EZDragDropEvent evt) {
+		if (!receiver.activeInHierarchy) return;
 		EZDragDropParams parms = new EZDragDropParams { evt = evt, dragObj = this };
 		foreach (MonoBehaviour b in receiver.GetComponents<MonoBehaviour>().ToList()) {
 			System.Reflection.MethodInfo m = Engine.FindMethod(b.GetType(), "OnEZDragDrop");
